@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TimeWarpKeyCollider : MonoBehaviour {
+
+	public TimeWarpKeyCollider()
+	{
+		
+	}
+	
+	public void timeWarpKeyCollider()
+	{
+		GameUIManager.instance.TimeWarpKeyAnimation ();
+	}
+}

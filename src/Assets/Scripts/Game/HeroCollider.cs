@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HeroCollider : MonoBehaviour {
+
+	public void heroCollider() {
+		EnemyController.instance.enemyTriggerEnter(false);
+	}
+}
