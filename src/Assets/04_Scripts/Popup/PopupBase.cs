@@ -4,6 +4,9 @@ public abstract class PopupBase
 {
 	protected const string POPUP_RES_PATH = "Prefabs/Popup/";
 
+	protected static Object Instantiate(Object original) { return Object.Instantiate(original); }
+	protected static void Destroy(Object obj) { Object.Destroy(obj); }
+
 	public abstract void LoadPopup();
 
 	public virtual void LateLoadPopup()
