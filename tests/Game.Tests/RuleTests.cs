@@ -1,0 +1,66 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// 일이 기대는 규칙: 숫자와 시간 표시, 저장 암호화, 테이블 읽기.
+public class RuleTests
+{
+	[Theory]
+	[InlineData(999.9, "999")]
+	[InlineData(1000, "1.0A")]
+	[InlineData(1299, "1.2A")]
+	[InlineData(1234567, "1.2B")]
+	public void GoldTextKeepsOneDecimalAndAUnitLetterPerThousand(double gold, string text)
+	{
+		Assert.Equal(text, Util.DoubleToStringPrint(gold));
+	}
+
+	[Theory]
+	[InlineData(-5, "00:00")]
+	[InlineData(59.2, "01:00")]
+	[InlineData(3725, "1:02:05")]
+	public void TimeTextRoundsUpAndShowsHoursPastOne(double seconds, string text)
+	{
+		Assert.Equal(text, Util.NumberToDate(seconds));
+	}
+
+	[Fact]
+	public void SavedTextSurvivesEncryptionAndIsNotPlain()
+	{
+		string saved = Util.EncryptData("gold=1200;gem=3");
+		Assert.DoesNotContain("gold", saved);
+		Assert.Equal("gold=1200;gem=3", Util.DecryptData(saved));
+	}
+
+	[Fact]
+	public void RandomIntegerNeverReachesItsMax()
+	{
+		Host.Reset(Path.GetTempPath());
+		for (int i = 0; i < 500; i++)
+			Assert.InRange(Util.GetRand(1, 4), 1, 3);
+	}
+
+	[Fact]
+	public void TableReaderRefusesARepeatedRow()
+	{
+		string resources = Path.Combine(Path.GetTempPath(), "knight-db-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(resources, "db"));
+		string row = "1|10|1|10|0|100|1000|icon_quest_01";
+		File.WriteAllText(Path.Combine(resources, "db", "quest_Info.txt"), row + "\n" + row.Replace("1|10|1|10", "2|10|4|20"));
+		string kept = Host.ResourcesPath;
+		Host.ResourcesPath = resources;
+		try
+		{
+			DataQuest quests = new DataQuest();
+			Assert.True(new DBReaderQuest(quests).Read(null));
+			Assert.Equal(20, quests.Get(2).plusGold);
+
+			File.WriteAllText(Path.Combine(resources, "db", "quest_Info.txt"), row + "\n" + row);
+			Assert.False(new DBReaderQuest(quests).Read(null));
+		}
+		finally
+		{
+			Host.ResourcesPath = kept;
+		}
+	}
+}

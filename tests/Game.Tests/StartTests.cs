@@ -1,0 +1,54 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// 시작: 테이블, 공지, 저장 데이터를 거쳐 게임 화면까지.
+public class StartTests
+{
+	[Fact]
+	public void NewPlayerReachesTheGameScreenWithTheStartingGold()
+	{
+		TestGame game = TestGame.Started();
+
+		Assert.Equal(1200, GameDataManager.instance._gold);
+		string top = game.Do("show GUI Parent/UI Manager/GameSceneUI/TopBoard");
+		Assert.Contains("GoldText \"1.2A\"", top);
+		Assert.Contains("GemText \"0\"", top);
+		Assert.Contains("KeyText \"0\"", top);
+		Assert.Contains("StageText \"1-1\"", top);
+	}
+
+	[Fact]
+	public void WithNoNetworkTheBundledTablesAreUsedAndTheNoticesGiveWay()
+	{
+		TestGame game = TestGame.Started();
+
+		Assert.True(DataManager.GetClass().m_bDataTableDownLoadError);
+		Assert.Equal(50, GameData.Instance.mQuests.ToList().Count);
+		Assert.Equal(GameData.Instance.mNotices.ToList().Count, DataManager.GetClass().m_NoticePopupTexture.Length);
+		Assert.Null(Host.Find("GUI Parent/UI Manager/StartSceneUI/NoticePopup"));
+		Assert.Equal(0, GLS.Inst.ConfigData.RESOURCEVer);
+	}
+
+	[Fact]
+	public void TablesFromTheTableServerAreKeptAndTheVersionRemembered()
+	{
+		string server = Path.Combine(Path.GetTempPath(), "knight-server-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(server);
+		File.WriteAllText(Path.Combine(server, "version_Info.txt"), "100");
+		TestGame game = new TestGame();
+		foreach (string name in new[] { "quest", "weapon", "treasure", "item", "gem", "hero", "field", "notice" })
+			File.Copy(Path.Combine(Host.ResourcesPath, "db", name + "_Info.txt"), Path.Combine(server, name + "_Info.txt"));
+		game.Do("tick");
+		DataManager data = DataManager.GetClass();
+		data.m_strDownVersionTableUrl = "file://" + server + "/version_Info.txt";
+		for (int i = 0; i < data.downFileList.Length; i++)
+			data.m_strDownDataTableUrl[i] = "file://" + server + "/" + data.downFileList[i];
+		game.Do("tick 600");
+
+		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
+		Assert.False(data.m_bDataTableDownLoadError);
+		Assert.Equal(100, GLS.Inst.ConfigData.RESOURCEVer);
+		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "quest_Info.txt")));
+	}
+}
