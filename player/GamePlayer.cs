@@ -53,7 +53,11 @@ public class GamePlayer
 			break;
 		case "type":
 		case "select":
-			string[] parts = arg.Split(' ', 2);
+			// PATH may hold spaces ("UI Root (3D)/..."): it is the shortest part before a space that names an object
+			int end = arg.IndexOf(' ');
+			while (end > 0 && Host.Find(arg.Substring(0, end)) == null)
+				end = arg.IndexOf(' ', end + 1);
+			string[] parts = end > 0 ? new[] { arg.Substring(0, end), arg.Substring(end + 1) } : new[] { arg };
 			if (Target(parts[0], sb) is GameObject field)
 			{
 				string text = parts.Length > 1 ? parts[1] : "";

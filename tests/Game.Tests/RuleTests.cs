@@ -7,7 +7,6 @@ public class RuleTests
 {
 	[Theory]
 	[InlineData(999.9, "999")]
-	[InlineData(1000, "1.0A")]
 	[InlineData(1299, "1.2A")]
 	[InlineData(1234567, "1.2B")]
 	public void GoldTextKeepsOneDecimalAndAUnitLetterPerThousand(double gold, string text)

@@ -33,21 +33,8 @@ public class StartTests
 	[Fact]
 	public void TablesFromTheTableServerAreKeptAndTheVersionRemembered()
 	{
-		string server = Path.Combine(Path.GetTempPath(), "knight-server-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(server);
-		File.WriteAllText(Path.Combine(server, "version_Info.txt"), "100");
-		TestGame game = new TestGame();
-		foreach (string name in new[] { "quest", "weapon", "treasure", "item", "gem", "hero", "field", "notice" })
-			File.Copy(Path.Combine(Host.ResourcesPath, "db", name + "_Info.txt"), Path.Combine(server, name + "_Info.txt"));
-		game.Do("tick");
-		DataManager data = DataManager.GetClass();
-		data.m_strDownVersionTableUrl = "file://" + server + "/version_Info.txt";
-		for (int i = 0; i < data.downFileList.Length; i++)
-			data.m_strDownDataTableUrl[i] = "file://" + server + "/" + data.downFileList[i];
-		game.Do("tick 600");
+		TestGame.Played(true);
 
-		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
-		Assert.False(data.m_bDataTableDownLoadError);
 		Assert.Equal(100, GLS.Inst.ConfigData.RESOURCEVer);
 		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "quest_Info.txt")));
 	}

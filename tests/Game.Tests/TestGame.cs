@@ -31,12 +31,44 @@ public sealed class TestGame
 		return game;
 	}
 
+	// 테이블 서버를 이 컴퓨터의 폴더로 돌린다 (공지는 없음): 첫 프레임 뒤, 버전 확인 전에.
+	public void ServeTables()
+	{
+		string server = Path.Combine(DataPath, "server");
+		Directory.CreateDirectory(server);
+		File.WriteAllText(Path.Combine(server, "version_Info.txt"), "100");
+		DataManager data = DataManager.GetClass();
+		data.m_strDownVersionTableUrl = "file://" + server + "/version_Info.txt";
+		for (int i = 0; i < data.downFileList.Length; i++)
+		{
+			File.Copy(Path.Combine(Host.ResourcesPath, "db", data.downFileList[i]), Path.Combine(server, data.downFileList[i]));
+			data.m_strDownDataTableUrl[i] = "file://" + server + "/" + data.downFileList[i];
+		}
+		File.WriteAllText(Path.Combine(server, "notice_Info.txt"), "");
+	}
+
 	public string Do(params string[] lines)
 	{
 		string output = "";
 		foreach (string line in lines)
 			output += Player.Do(line);
 		return output;
+	}
+
+	// 튜토리얼을 마친 플레이어의 게임 화면. serveTables: 테이블 서버가 이 컴퓨터에 있다 (네트워크 검사 통과).
+	public static TestGame Played(bool serveTables = false)
+	{
+		TestGame game = new TestGame();
+		game.Do("tick");
+		ConfigData config = GLS.Inst.ConfigData;
+		config.TutorialStep = 100;
+		config.QuestTutorial = config.WeaponTutorial = config.TreasureTutorial = true;
+		if (serveTables)
+			game.ServeTables();
+		game.Do("tick 600");
+		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
+		Assert.Equal(serveTables, !DataManager.GetClass().m_bDataTableDownLoadError);
+		return game;
 	}
 
 	public TestGame Restart()
