@@ -164,10 +164,11 @@ public class PopupTests
 		string gift = Pop + "GiftBoxPopup(Clone)/Popup/";
 		game.Do("click " + UI + "TopBoard/GiftBoxBtn", "tick 2");
 		Assert.Contains("TitleText \"Wooden Box\"", game.Do("show " + gift + "MessageText"));
+		Assert.Contains("Clear 140 floors", game.Do("show " + gift + "MessageText"));
 		Assert.False(Active(gift + "YesBtn"));
 		game.Do("click " + gift + "NoBtn", "tick");
 
-		GameDataManager.instance._stageAccrue = 10;
+		GameDataManager.instance._stageAccrue = 140;
 		game.Do("click " + UI + "TopBoard/GiftBoxBtn", "tick 2");
 		string shown = game.Do("show " + gift);
 		Assert.Contains("GemText \"10\"", shown);

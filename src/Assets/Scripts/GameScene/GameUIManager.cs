@@ -17,7 +17,6 @@ public class GameUIManager : MonoBehaviour
 	private const int CASTLE_TOTAL = 7;					// 월드 하나 = 성 7개
 	private const int WORLD_TOTAL = 4;
 	private const int WEAPON_LEVELMAX = 5;
-	private const int GIFTBOX_STAGE = 10;				// 선물상자 하나 = 누적 10 스테이지
 	private const int CRITICAL_BASE = 50;				// FileGameDataInit 의 기본값
 	private const int CRIPROBABILITY_BASE = 5;
 	private const double START_GOLD = 1200;
@@ -26,6 +25,7 @@ public class GameUIManager : MonoBehaviour
 
 	private string[] tabNames = { "Quest", "Weapon", "Treasure", "Item", "Gem" };
 	private int[] heroUnlockCastle = { 0, 1, 3, 7 };	// 영웅이 열리는 누적 성 수
+	private int[] giftBoxStage = { 140, 180, 210, 240, 280, 310, 340, 380, 410, 440, 480, 510 };	// GiftBoxPopup 의 giftBoxInfo ({1}{0} 층) : 누적 스테이지
 	private int[] giftBoxGem = { 10, 15, 20, 25, 30, 35, 40, 45, 50, 60, 70, 80 };		// GiftBoxPopup 에 보이는 보상
 	private int[] giftBoxKey = { 30, 40, 50, 60, 70, 80, 90, 100, 120, 140, 160, 180 };
 
@@ -321,7 +321,7 @@ public class GameUIManager : MonoBehaviour
 		{
 			GameDataManager gd = GameDataManager.instance;
 			GiftBoxPopup popup = GLS.Inst.PopupMgr.ShowPopup(PopupType.GiftBox) as GiftBoxPopup;
-			popup.SetMessageText(gd._stageAccrue >= gd._giftBox * GIFTBOX_STAGE ? gd._giftBox : 0);
+			popup.SetMessageText(gd._stageAccrue >= giftBoxStage[gd._giftBox - 1] ? gd._giftBox : 0);
 			popup.SetDelegate(GiftBoxConfirmDele);
 		};
 	}
