@@ -33,10 +33,7 @@ namespace UnityEngine
 	{
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Host.s_Delta; } }
-		public static float unscaledDeltaTime { get { return Host.Step; } }
-		public static float time { get { return (float)Host.s_Time; } }
 		public static float realtimeSinceStartup { get { return (float)Host.s_Real; } }
-		public static int frameCount { get { return Host.s_Frame; } }
 	}
 
 	public static class Input
@@ -55,13 +52,10 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return s_Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return s_Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { s_Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { s_Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { s_Values[key] = value ?? ""; Save(); }
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_Values.Remove(key); Save(); }
-		public static void DeleteAll() { s_Values.Clear(); Save(); }
 
-		public static void Save()
+		static void Save()
 		{
 			if (FilePath == null) return;
 			File.WriteAllLines(FilePath, s_Values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Esc(kv.Key) + "\t"
@@ -89,7 +83,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static bool supportsVibration { get { return true; } }
-		public static string deviceUniqueIdentifier { get { return "device-0"; } }
 	}
 
 	public static class Handheld { public static void Vibrate() { } }
