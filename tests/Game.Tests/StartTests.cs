@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -28,6 +29,24 @@ public class StartTests
 		Assert.Equal(GameData.Instance.mNotices.ToList().Count, DataManager.GetClass().m_NoticePopupTexture.Length);
 		Assert.Null(Host.Find("GUI Parent/UI Manager/StartSceneUI/NoticePopup"));
 		Assert.Equal(0, GLS.Inst.ConfigData.RESOURCEVer);
+	}
+
+	[Fact]
+	public void StartStepsRunInOrderTablesThenNoticesThenTheSave()
+	{
+		TestGame game = new TestGame();
+		List<DataManager.UpdateType> steps = new List<DataManager.UpdateType>();
+		for (int i = 0; i < 700; i++)	// 버전 확인은 10 초 뒤에도 한 번 더 파싱을 부른다
+		{
+			game.Do("tick");
+			DataManager.UpdateType step = DataManager.GetClass().m_nCurrentStartType;
+			if (steps.Count == 0 || steps[steps.Count - 1] != step)
+				steps.Add(step);
+		}
+
+		Assert.Equal(new[] { DataManager.UpdateType.None, DataManager.UpdateType.VersionCheck, DataManager.UpdateType.DataParsing,
+			DataManager.UpdateType.FacebookLogin, DataManager.UpdateType.Notice, DataManager.UpdateType.FacebookLogin }, steps);
+		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
 	}
 
 	[Fact]
