@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Globalization;
+using System.IO;
 
 // db/<name>_Info 테이블을 한 줄씩 MakeData 로 넘기는 리더 (DataBaseReader.cs 와 같은 형식)
 public abstract class DBReaderTable<T> : DBReader<T>
@@ -10,16 +11,21 @@ public abstract class DBReaderTable<T> : DBReader<T>
 
 	}
 
+	private bool m_bClient = false;
+
 	public override bool ReadClient(ABManager.AssetLoader loader)
 	{
+		m_bClient = true;
 		return Read(loader);
 	}
 
+	// 받은 테이블 (DataManager.WriteDataTableFile) 이 있으면 그것을, 클라이언트는 기본 테이블을 읽는다.
 	protected bool ReadTable(string path)
 	{
-		TextAsset asset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
+		string file = Application.temporaryCachePath + "/" + Path.GetFileName(path) + ".txt";
+		string entry = !m_bClient && File.Exists(file) ? File.ReadAllText(file) : (Resources.Load(path, typeof(TextAsset)) as TextAsset).text;
 
-		string entry = asset.text.Replace("\r\n", "\n");
+		entry = entry.Replace("\r\n", "\n");
 		entry = entry.Replace("|NULL|", "|0|");
 		string[] lines = entry.Split(new string[] { "\n" }, StringSplitOptions.None);
 		for (int i = 0; i < lines.Length; i++)

@@ -59,7 +59,6 @@ public class UIToggle : MonoBehaviour
 public class UIPopupList : MonoBehaviour
 {
 	public static UIPopupList current;
-	public List<string> items = new List<string>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	string mSelected;
 
@@ -82,8 +81,6 @@ public class UIPopupList : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
-
-	public string value { get { return label.text; } set { label.text = value; } }
 }
 
 public class UIScrollView : MonoBehaviour

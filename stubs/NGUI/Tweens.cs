@@ -1,13 +1,10 @@
 // Stands in for NGUI's tweens: UITweener, TweenAlpha, TweenPosition, TweenScale.
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
 	public AnimationCurve animationCurve;
 	public float duration = 1f;
-	public float delay;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	[HideInInspector] public GameObject eventReceiver;
 	[HideInInspector] public string callWhenFinished;
 
@@ -18,14 +15,12 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		mTime += Time.deltaTime;
-		if (mTime < delay) return;
-		float factor = duration > 0f ? (mTime - delay) / duration : 1f;
+		float factor = duration > 0f ? mTime / duration : 1f;
 		if (factor < 1f) { OnUpdate(factor); return; }
 
 		// 끝: 마지막 값으로 두고 스스로 꺼진 뒤 알린다
 		OnUpdate(1f);
 		enabled = false;
-		EventDelegate.Execute(onFinished);
 		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
 			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 	}

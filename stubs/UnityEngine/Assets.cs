@@ -57,7 +57,6 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { using (var r = new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true)) return r.ReadToEnd(); } }
 	}
 
@@ -96,13 +95,12 @@ namespace UnityEngine
 	public sealed class BoxCollider : Collider { }
 
 	// 요청은 생성자에서 끝난다 (처음 기다리기 전에 완료). 실패하면 error, 빈 text.
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				if (url.StartsWith("file://")) bytes = File.ReadAllBytes(url.Substring(7));
@@ -117,14 +115,12 @@ namespace UnityEngine
 			if (error != null) bytes = new byte[0];
 		}
 
-		public string url { get; }
 		public byte[] bytes { get; }
 		public string error { get; }
 		public bool isDone { get { return true; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { return new Texture2D(); } }
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return new AudioClip(); }
-		public void Dispose() { }
 	}
 }
 

@@ -49,17 +49,15 @@ namespace UnityEngine
 		static string FilePath { get { return Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
 		public static int GetInt(string key, int defaultValue = 0) { return s_Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return s_Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return s_Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { s_Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { s_Values[key] = value ?? ""; Save(); }
-		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 
 		static void Save()
 		{
 			if (FilePath == null) return;
-			File.WriteAllLines(FilePath, s_Values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Esc(kv.Key) + "\t"
-				+ Esc(kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : kv.Value.ToString())));
+			File.WriteAllLines(FilePath, s_Values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + Esc(kv.Key) + "\t"
+				+ Esc(kv.Value.ToString())));
 		}
 
 		internal static void Load()
@@ -69,7 +67,7 @@ namespace UnityEngine
 			foreach (var p in File.ReadAllLines(FilePath).Select(l => l.Split('\t')).Where(p => p.Length == 3))
 			{
 				var v = Unesc(p[2]);
-				s_Values[Unesc(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+				s_Values[Unesc(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
 			}
 		}
 

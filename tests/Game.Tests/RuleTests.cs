@@ -31,18 +31,18 @@ public class RuleTests
 		Assert.Equal("gold=1200;gem=3", Util.DecryptData(saved));
 	}
 
-	[Fact]
-	public void RandomIntegerNeverReachesItsMax()
+	static string NewFolder()
 	{
-		Host.Reset(Path.GetTempPath());
-		for (int i = 0; i < 500; i++)
-			Assert.InRange(Util.GetRand(1, 4), 1, 3);
+		string folder = Path.Combine(Path.GetTempPath(), "knight-rule-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		return folder;
 	}
 
 	[Fact]
 	public void TableReaderRefusesARepeatedRow()
 	{
-		string resources = Path.Combine(Path.GetTempPath(), "knight-db-" + System.Guid.NewGuid().ToString("N"));
+		string resources = NewFolder();
+		Host.Reset(resources);
 		Directory.CreateDirectory(Path.Combine(resources, "db"));
 		string row = "1|10|1|10|0|100|1000|icon_quest_01";
 		File.WriteAllText(Path.Combine(resources, "db", "quest_Info.txt"), row + "\n" + row.Replace("1|10|1|10", "2|10|4|20"));

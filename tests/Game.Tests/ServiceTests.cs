@@ -103,7 +103,7 @@ public class ServiceTests
 		game = game.Restart();
 		Assert.Equal(1, GameDataManager.instance._questNumber);
 		Assert.Contains("StageText \"12-1\"", game.Do("show " + UI + "TopBoard"));
-		Assert.False(PlayerPrefs.HasKey("Player"));	// 안드로이드: PlayerPrefs 가 아니라 데이터셋
+		Assert.Equal("", PlayerPrefs.GetString("Player"));	// 안드로이드: PlayerPrefs 가 아니라 데이터셋
 		Assert.True(File.Exists(Path.Combine(game.DataPath, "dataset_PlayerInfo.txt")));
 	}
 

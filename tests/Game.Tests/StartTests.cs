@@ -50,11 +50,16 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TablesFromTheTableServerAreKeptAndTheVersionRemembered()
+	public void TablesFromTheTableServerAreReadAndTheVersionRemembered()
 	{
-		TestGame.Played(true);
+		TestGame game = new TestGame();
+		game.Do("tick");
+		File.WriteAllText(Path.Combine(game.ServeTables(), "notice_Info.txt"), "1|notice_01|event");
+		game.Do("tick 600");
 
+		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
+		Assert.False(DataManager.GetClass().m_bDataTableDownLoadError);
 		Assert.Equal(100, GLS.Inst.ConfigData.RESOURCEVer);
-		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "quest_Info.txt")));
+		Assert.Single(GameData.Instance.mNotices.ToList());		// 기본 테이블에는 공지가 둘
 	}
 }

@@ -18,6 +18,7 @@ public sealed class TestGame
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "knight-test-" + Guid.NewGuid().ToString("N"));
 		ClearStatics(typeof(GLS).Assembly);
 		ClearStatics(typeof(Host).Assembly);
+		typeof(DownLoadDataTable).GetField("m_nDownLoadCompleteCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 		Localization.language = "English";
 		Player = new GamePlayer(DataPath);
 	}
@@ -31,8 +32,8 @@ public sealed class TestGame
 		return game;
 	}
 
-	// 테이블 서버를 이 컴퓨터의 폴더로 돌린다 (공지는 없음): 첫 프레임 뒤, 버전 확인 전에.
-	public void ServeTables()
+	// 테이블 서버를 이 컴퓨터의 폴더로 돌린다: 첫 프레임 뒤, 버전 확인 전에.
+	public string ServeTables()
 	{
 		string server = Path.Combine(DataPath, "server");
 		Directory.CreateDirectory(server);
@@ -44,7 +45,7 @@ public sealed class TestGame
 			File.Copy(Path.Combine(Host.ResourcesPath, "db", data.downFileList[i]), Path.Combine(server, data.downFileList[i]));
 			data.m_strDownDataTableUrl[i] = "file://" + server + "/" + data.downFileList[i];
 		}
-		File.WriteAllText(Path.Combine(server, "notice_Info.txt"), "");
+		return server;
 	}
 
 	public string Do(params string[] lines)

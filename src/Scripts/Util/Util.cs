@@ -38,12 +38,7 @@ public static class Util
 	// min 이상 max 미만
 	public static int GetRand(int min, int max)
 	{
-		if (max <= min)
-		{
-			return min;
-		}
-		int n = min + (int)(UnityEngine.Random.Range(0f, 1f) * (max - min));
-		return n < max ? n : max - 1;
+		return UnityEngine.Random.Range(min, max);
 	}
 
 	public static float GetRand(float min, float max)

@@ -23,11 +23,11 @@ public class GameUIManager : MonoBehaviour
 	private const float ITEM_TIME = 600f;				// 부스트 아이템 시간
 	private const float AD_FAIRY_TIME = 300f;			// 요정이 다시 나오는 시간
 
-	private string[] tabNames = { "Quest", "Weapon", "Treasure", "Item", "Gem" };
-	private int[] heroUnlockCastle = { 0, 1, 3, 7 };	// 영웅이 열리는 누적 성 수
-	private int[] giftBoxStage = { 140, 180, 210, 240, 280, 310, 340, 380, 410, 440, 480, 510 };	// GiftBoxPopup 의 giftBoxInfo ({1}{0} 층) : 누적 스테이지
-	private int[] giftBoxGem = { 10, 15, 20, 25, 30, 35, 40, 45, 50, 60, 70, 80 };		// GiftBoxPopup 에 보이는 보상
-	private int[] giftBoxKey = { 30, 40, 50, 60, 70, 80, 90, 100, 120, 140, 160, 180 };
+	private string[] m_TabNames = { "Quest", "Weapon", "Treasure", "Item", "Gem" };
+	private int[] m_HeroUnlockCastle = { 0, 1, 3, 7 };	// 영웅이 열리는 누적 성 수
+	private int[] m_GiftBoxStage = { 140, 180, 210, 240, 280, 310, 340, 380, 410, 440, 480, 510 };	// GiftBoxPopup 의 giftBoxInfo ({1}{0} 층) : 누적 스테이지
+	private int[] m_GiftBoxGem = { 10, 15, 20, 25, 30, 35, 40, 45, 50, 60, 70, 80 };		// GiftBoxPopup 에 보이는 보상
+	private int[] m_GiftBoxKey = { 30, 40, 50, 60, 70, 80, 90, 100, 120, 140, 160, 180 };
 
 	private static GameUIManager m_Instance = null;
 	public static GameUIManager instance
@@ -138,8 +138,11 @@ public class GameUIManager : MonoBehaviour
 		GameManager gm = GLS.Inst.GameMgr;
 		GameDataManager gd = GameDataManager.instance;
 
+		ShopItemData[] items = gm.itemItems;
 		gm.SetShopData();
 		ApplySaveData();
+		for (int i = 0; items != null && i < items.Length; i++)
+			gm.itemItems[i].goldCountTime = items[i].goldCountTime;		// 무료 광고 대기
 
 		_itemGoogleCode = new string[gm.gemItems.Length];
 		for (int i = 0; i < gm.gemItems.Length; i++)
@@ -252,7 +255,7 @@ public class GameUIManager : MonoBehaviour
 		for (int i = 0; i < 5; i++)
 		{
 			int index = i;
-			m_DownBoard.objBoardToggle[i] = m_DownBoard.transform.FindChild(tabNames[i]).gameObject;
+			m_DownBoard.objBoardToggle[i] = m_DownBoard.transform.FindChild(m_TabNames[i]).gameObject;
 			m_Toggle[i] = m_DownBoard.objBoardToggle[i].GetComponent<UIToggle>();
 			EventDelegate.Add(m_Toggle[i].onChange, delegate { OnBoardToggle(index); });
 		}
@@ -299,7 +302,8 @@ public class GameUIManager : MonoBehaviour
 			GLS.Inst.SoundMgr.PlayGlobalSound(PlayType.OneShot, GlobalSound.ButtonNormal02);
 			GLS.Inst.TapjoyMgr.CreateWorldMap1Placement();
 
-			m_World.worldIndex = Math.Min(GameDataManager.instance._worldStage, WORLD_TOTAL);
+			if (m_World.worldIndex == 0)		// World 는 Start 에서 이름을 그린다
+				m_World.worldIndex = Math.Min(GameDataManager.instance._worldStage, WORLD_TOTAL);
 			worldStart = true;
 			m_WorldObj.SetActive(true);
 		};
@@ -321,7 +325,7 @@ public class GameUIManager : MonoBehaviour
 		{
 			GameDataManager gd = GameDataManager.instance;
 			GiftBoxPopup popup = GLS.Inst.PopupMgr.ShowPopup(PopupType.GiftBox) as GiftBoxPopup;
-			popup.SetMessageText(gd._stageAccrue >= giftBoxStage[gd._giftBox - 1] ? gd._giftBox : 0);
+			popup.SetMessageText(gd._stageAccrue >= m_GiftBoxStage[gd._giftBox - 1] ? gd._giftBox : 0);
 			popup.SetDelegate(GiftBoxConfirmDele);
 		};
 	}
@@ -652,7 +656,7 @@ public class GameUIManager : MonoBehaviour
 
 		for (int i = 1; i < gd._heroLevel.Length && i < m_HeroList.Length; i++)
 		{
-			if (gd._heroLevel[i] > 0 || GameRecordManager.instance._total_castles < heroUnlockCastle[i])
+			if (gd._heroLevel[i] > 0 || GameRecordManager.instance._total_castles < m_HeroUnlockCastle[i])
 				continue;
 
 			gd._heroLevel[i] = 1;
@@ -711,7 +715,7 @@ public class GameUIManager : MonoBehaviour
 
 		m_LuckyBonusBtnObj.SetActive(tutorialEnd && GLS.Inst.ConfigData.LuckyBonus != Util.GetNowDate());
 		m_AdFairyBtnObj.SetActive(tutorialEnd && m_fAdFairyTime <= 0);
-		m_GiftBoxBtnObj.SetActive(tutorialEnd && gd._giftBox <= giftBoxGem.Length);
+		m_GiftBoxBtnObj.SetActive(tutorialEnd && gd._giftBox <= m_GiftBoxGem.Length);
 	}
 
 	void DrawLabels()
@@ -1136,11 +1140,11 @@ public class GameUIManager : MonoBehaviour
 		GameDataManager gd = GameDataManager.instance;
 		int n = gd._giftBox - 1;
 
-		gd._gem += giftBoxGem[n];
-		gd._key += giftBoxKey[n];
-		gd._keyAccrue += giftBoxKey[n];
-		GameRecordManager.instance._total_gem_earned += giftBoxGem[n];
-		GameRecordManager.instance._total_key_earned += giftBoxKey[n];
+		gd._gem += m_GiftBoxGem[n];
+		gd._key += m_GiftBoxKey[n];
+		gd._keyAccrue += m_GiftBoxKey[n];
+		GameRecordManager.instance._total_gem_earned += m_GiftBoxGem[n];
+		GameRecordManager.instance._total_key_earned += m_GiftBoxKey[n];
 		gd._giftBox++;
 
 		gd.FileGameDataSave();

@@ -57,8 +57,6 @@ public class StartScene : FadableScene
         }
         else if (!GameDataManager.instance.playerDataLoading)
         {
-            GLS.Inst.GameMgr.MakeWeaponItems();     // 저장된 영웅의 무기 레벨
-
             m_LaunchNextScene = true;
             DoFadeOut();    // 페이드 아웃(Fade out)
 
