@@ -78,22 +78,11 @@ namespace Amazon.CognitoSync.SyncManager
 	{
 		public string Key { get; private set; }
 		public string Value { get; private set; }
-
-		public Record(string key, string value)
-		{
-			Key = key;
-			Value = value;
-		}
 	}
 
 	public class SyncConflict
 	{
 		private readonly Record m_RemoteRecord;
-
-		public SyncConflict(Record remoteRecord)
-		{
-			m_RemoteRecord = remoteRecord;
-		}
 
 		public Record ResolveWithRemoteRecord()
 		{

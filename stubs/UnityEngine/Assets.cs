@@ -89,7 +89,7 @@ namespace UnityEngine
 
 	public class AnimationCurve { }
 
-	public class Renderer : Component { public bool enabled { get; set; } = true; }
+	public class Renderer : Component { }
 	public sealed class SpriteRenderer : Renderer { public Color color { get; set; } = Color.white; }
 	public class Collider : Component { public bool enabled { get; set; } = true; }
 	public sealed class BoxCollider : Collider { }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, Android = 11 }
 	public enum SystemLanguage { Chinese = 6, English = 10, Indonesian = 20, Japanese = 22, Portuguese = 28, Spanish = 34, Thai = 36, ChineseSimplified = 40, ChineseTraditional = 41 }
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Application
 	{

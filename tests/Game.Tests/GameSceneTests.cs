@@ -328,6 +328,22 @@ public class GameSceneTests
 		Assert.Equal(1e6 - 98 - 1470, Gd._gold);
 	}
 
+	// 보물 5 (황금 지도): 열린 퀘스트의 보상이 바로 오르고, 다시 시작한 뒤와 같다.
+	[Fact]
+	public void TheGoldenMapRaisesOpenedQuestsAtOnceAsAfterARestart()
+	{
+		TestGame game = TestGame.Played();
+		Gd._key = 10;
+		Gd._gold = 1e6;
+		game.Do("tick", "click " + QUEST + "objGoldPlus", "tick", "click " + QUEST + "objGoldPlus", "tick", "click " + QUEST + "objGoldPlus");
+		Assert.Equal(30, GLS.Inst.GameMgr.questItems[0].plusTotalGold);
+		game.Do("click " + TAB + "Treasure", "click " + UI + "treasureBoardObj/ScrollViewObject/Treasure5/objBuy");
+		Assert.Equal(31.5, GLS.Inst.GameMgr.questItems[0].plusTotalGold);
+
+		game.Restart();
+		Assert.Equal(31.5, GLS.Inst.GameMgr.questItems[0].plusTotalGold);
+	}
+
 	// 살 수 있을 때만 사기 버튼이 보인다 (값과 같으면 산다).
 	[Fact]
 	public void BuyButtonsShowOnlyWhatCanBeAfforded()

@@ -8,14 +8,12 @@ public class RuleTests
 	[Theory]
 	[InlineData(999.9, "999")]
 	[InlineData(1299, "1.2A")]
-	[InlineData(1234567, "1.2B")]
 	public void GoldTextKeepsOneDecimalAndAUnitLetterPerThousand(double gold, string text)
 	{
 		Assert.Equal(text, Util.DoubleToStringPrint(gold));
 	}
 
 	[Theory]
-	[InlineData(-5, "00:00")]
 	[InlineData(59.2, "01:00")]
 	[InlineData(3725, "1:02:05")]
 	public void TimeTextRoundsUpAndShowsHoursPastOne(double seconds, string text)

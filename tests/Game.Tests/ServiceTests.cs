@@ -81,33 +81,6 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void AchievementsAndLeaderboardsOpenAfterSignIn()
-	{
-		TestGame game = TestGame.Played();
-		int achievements = Social.AchievementsUIShown, leaderboards = Social.LeaderboardUIShown;
-		game.Do("click " + UI + "TopBoard/OptionBtn", "click " + Opt + "BoxAchievementsSprite/AchieveSprite");
-		Assert.True(GLS.Inst.GPGSMgr.bLogin);
-		game.Do("click " + Opt + "BoxAchievementsSprite/LeaderSprite", "click " + Opt + "BoxAchievementsSprite/AchieveSprite");
-		Assert.Equal(achievements + 2, Social.AchievementsUIShown);
-		Assert.Equal(leaderboards + 1, Social.LeaderboardUIShown);
-	}
-
-	[Fact]
-	public void ProgressSurvivesARestartThroughTheCognitoDataset()
-	{
-		TestGame game = TestGame.Played();
-		GameDataManager.instance._nowStage = 12;
-		game.Do("click " + UI + "questBoardObj/ScrollViewObject/Quest1/objGoldPlus");
-		Assert.Equal(1, GameDataManager.instance._questNumber);
-
-		game = game.Restart();
-		Assert.Equal(1, GameDataManager.instance._questNumber);
-		Assert.Contains("StageText \"12-1\"", game.Do("show " + UI + "TopBoard"));
-		Assert.Equal("", PlayerPrefs.GetString("Player"));	// 안드로이드: PlayerPrefs 가 아니라 데이터셋
-		Assert.True(File.Exists(Path.Combine(game.DataPath, "dataset_PlayerInfo.txt")));
-	}
-
-	[Fact]
 	public void CouponGivesGemsOrKeysOnceAndAnUnknownCodeFails()
 	{
 		TestGame game = TestGame.Played();

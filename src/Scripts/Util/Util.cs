@@ -67,10 +67,6 @@ public static class Util
 	public static string NumberToDate(double seconds)
 	{
 		long t = (long)Math.Ceiling(seconds);
-		if (t < 0)
-		{
-			t = 0;
-		}
 		if (t >= 3600)
 		{
 			return string.Format("{0}:{1:00}:{2:00}", t / 3600, t / 60 % 60, t % 60);

@@ -489,10 +489,7 @@ public class GameUIManager : MonoBehaviour
 
 	float QuestSpeed(ShopItemData item)
 	{
-		float speed = item.goldLimitTime / GetQuestTimeDecrease(item.goldLimitTime);
-		if (GameDataManager.instance._itemSpeedTime > 0)
-			speed *= 2f;
-		return speed;
+		return item.goldLimitTime / GetQuestTimeDecrease(item.goldLimitTime);
 	}
 
 	void QuestGold(ShopItemData item, bool click)
@@ -832,7 +829,11 @@ public class GameUIManager : MonoBehaviour
 		case 2: gd._attackPlus = ability; break;
 		case 3: gd._critical = CRITICAL_BASE + ability; break;
 		case 4: gd._criProbability = CRIPROBABILITY_BASE + ability; break;
-		case 5: gd._questGoldPlus = ability; break;
+		case 5:
+			foreach (ShopItemData quest in GLS.Inst.GameMgr.questItems)	// 열린 퀘스트에 바로 (ApplySaveData 처럼)
+				quest.plusTotalGold += quest.plusGold * (ability - gd._questGoldPlus) / 100 * quest.level;
+			gd._questGoldPlus = ability;
+			break;
 		case 6: gd._questTimeDecrease = ability; break;
 		case 7: gd._questGoldDecrease = ability; break;
 		case 8: gd._weaponGoldDecrease = ability; break;
