@@ -8,14 +8,17 @@ using UnityEngine;
 
 public class GamePlayer
 {
-	private int m_nUrlsShown;
+	// 플레이어가 보낼 수 있는 애니메이션 이벤트 (HeroCollider, TimeWarpKeyCollider)
+	private static readonly string[] s_AnimationEvents = { "heroCollider", "timeWarpKeyCollider" };
+
+	private int m_nShown;
 
 	public bool Quitted { get; private set; }
 
-	public GamePlayer(string dataPath)
+	public GamePlayer(string dataPath, string serverPath, int seed)
 	{
 		Directory.CreateDirectory(dataPath);
-		Host.Reset(dataPath);
+		Host.Reset(dataPath, serverPath, seed);
 		new GameObject("GameStarter").AddComponent<GameStarter>();
 	}
 
@@ -74,7 +77,9 @@ public class GamePlayer
 			break;
 		case "send":
 			int space = arg.LastIndexOf(' ');
-			if (space > 0 && Target(arg.Substring(0, space), sb) is GameObject receiver)
+			if (space > 0 && Array.IndexOf(s_AnimationEvents, arg.Substring(space + 1)) < 0)
+				sb.AppendLine("not an animation event: " + arg.Substring(space + 1));
+			else if (space > 0 && Target(arg.Substring(0, space), sb) is GameObject receiver)
 			{
 				receiver.SendMessage(arg.Substring(space + 1), SendMessageOptions.DontRequireReceiver);
 				Host.Frame();
@@ -102,8 +107,8 @@ public class GamePlayer
 			sb.AppendLine("unknown command: " + words[0]);
 			break;
 		}
-		for (; m_nUrlsShown < Host.OpenedUrls.Count; m_nUrlsShown++)
-			sb.AppendLine("open url: " + Host.OpenedUrls[m_nUrlsShown]);
+		for (; m_nShown < Host.Shown.Count; m_nShown++)
+			sb.AppendLine(Host.Shown[m_nShown]);
 		if (Host.QuitRequested && !Quitted)
 		{
 			Host.Quit();

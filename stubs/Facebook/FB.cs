@@ -1,4 +1,5 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity): a local player signs in; share and invite succeed and nothing leaves the machine.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): a local player signs in; share and invite succeed, their dialogs are told
+// to the player, and nothing leaves the machine.
 using System;
 using System.Collections.Generic;
 
@@ -57,6 +58,7 @@ namespace Facebook.Unity
 
 		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
 		{
+			UnityEngine.Host.Shown.Add("facebook share: " + contentURL);
 			callback?.Invoke(new Result());
 		}
 
@@ -64,6 +66,7 @@ namespace Facebook.Unity
 		{
 			public static void AppInvite(Uri appLinkUrl, Uri previewImageUrl = null, FacebookDelegate<IAppInviteResult> callback = null)
 			{
+				UnityEngine.Host.Shown.Add("facebook invite: " + appLinkUrl);
 				callback?.Invoke(new Result());
 			}
 		}

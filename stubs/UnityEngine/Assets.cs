@@ -94,7 +94,7 @@ namespace UnityEngine
 	public class Collider : Component { public bool enabled { get; set; } = true; }
 	public sealed class BoxCollider : Collider { }
 
-	// 요청은 생성자에서 끝난다 (처음 기다리기 전에 완료). 실패하면 error, 빈 text.
+	// 요청은 생성자에서 끝난다 (처음 기다리기 전에 완료). 실패하면 error, 빈 text. 서버 폴더가 있으면 http(s) 는 거기서 읽는다.
 	public class WWW
 	{
 		static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
@@ -104,6 +104,7 @@ namespace UnityEngine
 			try
 			{
 				if (url.StartsWith("file://")) bytes = File.ReadAllBytes(url.Substring(7));
+				else if (Host.ServerPath != null) bytes = File.ReadAllBytes(Path.Combine(Host.ServerPath, url.Substring(url.IndexOf("://") + 3)));
 				else
 				{
 					var r = s_Http.GetAsync(url).GetAwaiter().GetResult();

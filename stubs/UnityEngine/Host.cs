@@ -1,4 +1,5 @@
-// Stands in for the Unity player's host side: resets the blank scene, runs simulated frames, delivers keys, pause and quit.
+// Stands in for the Unity player's host side: resets the blank scene, runs simulated frames, delivers keys, pause and quit;
+// with a server folder, this machine stands in for the game's servers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,10 +17,13 @@ namespace UnityEngine
 
 		public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static bool QuitRequested { get; internal set; }
-		public static List<string> OpenedUrls { get; } = new List<string>();
+		// 게임 밖에 보인 것: 연 URL, 플랫폼 UI (플레이어가 찍는다)
+		public static List<string> Shown { get; } = new List<string>();
+		// WWW 가 http(s)://HOST/PATH 를 ServerPath/HOST/PATH 에서 읽는다 (null: 실제 요청)
+		public static string ServerPath { get; private set; }
 		public static IEnumerable<GameObject> Roots { get { return s_Roots.ToArray(); } }
 
-		public static void Reset(string persistentDataPath)
+		public static void Reset(string persistentDataPath, string serverPath = null, int seed = 0)
 		{
 			foreach (var g in s_Roots) Loop.MarkDead(g);
 			s_Roots.Clear();
@@ -28,8 +32,9 @@ namespace UnityEngine
 			s_Frame = 0; s_Time = s_Real = 0; s_Delta = Step;
 			Time.timeScale = 1f;
 			s_Keys.Clear(); Input.s_Down.Clear();
-			OpenedUrls.Clear(); QuitRequested = false;
-			Random.Seed();
+			Shown.Clear(); QuitRequested = false;
+			ServerPath = serverPath;
+			Random.Seed(seed);
 			Application.persistentDataPath = persistentDataPath;
 			Application.temporaryCachePath = Path.Combine(persistentDataPath, "cache");
 			Directory.CreateDirectory(Application.temporaryCachePath);

@@ -54,7 +54,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random s_Rand = new System.Random(0);
-		internal static void Seed() { s_Rand = new System.Random(0); }
+		internal static void Seed(int seed) { s_Rand = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_Rand.NextDouble() * (max - min); }
 		public static Vector3 insideUnitSphere

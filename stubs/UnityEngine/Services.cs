@@ -20,7 +20,7 @@ namespace UnityEngine
 		public static string temporaryCachePath { get; internal set; }
 		public static int targetFrameRate { get; set; }
 		public static void Quit() { Host.QuitRequested = true; }
-		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
+		public static void OpenURL(string url) { Host.Shown.Add("open url: " + url); }
 		public static void ExternalEval(string script) { }
 		// 빈 화면: PNG 서명만 있는 파일을 쓴다 (안드로이드는 파일 이름만 주면 persistentDataPath 아래).
 		public static void CaptureScreenshot(string filename)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Social (the social platform behind Google Play Games / Game Center): a local player signs in; the shown UIs are counted.
+// Stand-in for UnityEngine.Social (the social platform behind Google Play Games / Game Center): a local player signs in; the shown UIs are told to the player.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -25,18 +25,14 @@ namespace UnityEngine
 
 		public static ILocalUser localUser { get; } = new LocalUser();
 
-		// How many times each platform UI was shown.
-		public static int AchievementsUIShown { get; private set; }
-		public static int LeaderboardUIShown { get; private set; }
-
 		public static void ShowAchievementsUI()
 		{
-			AchievementsUIShown++;
+			Host.Shown.Add("achievements UI shown");
 		}
 
 		public static void ShowLeaderboardUI()
 		{
-			LeaderboardUIShown++;
+			Host.Shown.Add("leaderboard UI shown");
 		}
 	}
 }

@@ -38,6 +38,23 @@ public class GameSceneTests
 		Assert.Equal(hp - 15, Gd._monsterHP, 3);
 	}
 
+	// 영웅의 공격은 공격 애니메이션의 이벤트 (send) 이고, 다른 메서드는 보낼 수 없다 (결제 없이 보석 없음).
+	[Fact]
+	public void TheHerosAttackEventHitsTheEnemyAndOtherMessagesAreRefused()
+	{
+		TestGame game = TestGame.Started();
+		Gd._criProbability = 0;
+		game.Do("tick 200");
+		double hp = Gd._monsterHP;
+		string hit = "send " + UI + "Panel/MainBoard/Hero/objHero0 heroCollider";
+
+		game.Do(hit, hit);
+
+		Assert.Equal(hp - 25, Gd._monsterHP, 3);		// 공격력 25
+		Assert.Contains("not an animation event: BuyGoogleInAppItem", game.Do("send " + UI + "gemBoardObj/ScrollViewObject/Gem4 BuyGoogleInAppItem"));
+		Assert.Equal(0, Gd._gem);
+	}
+
 	[Fact]
 	public void AKilledEnemyPaysItsGoldAndTheNextEnemyComes()
 	{

@@ -71,12 +71,9 @@ public class PopupTests
 		Assert.Contains("open url: http://privacy.example/policy", game.Do("click " + option + "BoxInfoSprite/PrivacySprite"));
 		Assert.Contains("open url: https://fanpage.example/", game.Do("click " + option + "BoxInfoSprite/FanPageSprite"));
 
-		int achievements = Social.AchievementsUIShown, leaderboards = Social.LeaderboardUIShown;
-		game.Do("click " + option + "BoxAchievementsSprite/AchieveSprite");
+		Assert.Contains("achievements UI shown", game.Do("click " + option + "BoxAchievementsSprite/AchieveSprite"));
 		Assert.True(GLS.Inst.GPGSMgr.bLogin);
-		game.Do("click " + option + "BoxAchievementsSprite/LeaderSprite");
-		Assert.Equal(achievements + 1, Social.AchievementsUIShown);
-		Assert.Equal(leaderboards + 1, Social.LeaderboardUIShown);
+		Assert.Contains("leaderboard UI shown", game.Do("click " + option + "BoxAchievementsSprite/LeaderSprite"));
 	}
 
 	[Fact]

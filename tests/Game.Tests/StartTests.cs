@@ -6,6 +6,8 @@ using Xunit;
 // 시작: 테이블, 공지, 저장 데이터를 거쳐 게임 화면까지.
 public class StartTests
 {
+	const string Notice = "GUI Parent/UI Manager/StartSceneUI/NoticePopup/";
+
 	[Fact]
 	public void NewPlayerReachesTheGameScreenWithTheStartingGold()
 	{
@@ -31,6 +33,26 @@ public class StartTests
 		Assert.Equal(0, GLS.Inst.ConfigData.RESOURCEVer);
 	}
 
+	// 공지 이미지가 오면 나가기와 "오늘 그만 보기" 가 보이고, 그만 본 공지는 그날 다시 시작해도 나오지 않는다.
+	[Fact]
+	public void NoticesFromTheServerShowAndNotTodayKeepsOneAwayThatDay()
+	{
+		TestGame game = new TestGame(null, true);
+		string notice = game.Do("tick 120", "show " + Notice);
+		Assert.Contains("  ExitBtn\n", notice);
+		Assert.Contains("  DayBtn\n", notice);
+		game.Do("click " + Notice + "DayBtn");
+		Assert.Contains("  ExitBtn\n", game.Do("tick 2", "show " + Notice));		// 두 번째 공지
+		game.Do("click " + Notice + "ExitBtn", "tick 600");
+		Assert.Equal(Util.GetNowDate(), GLS.Inst.ConfigData.CHECKNotice1);
+		Assert.Equal(0, GLS.Inst.ConfigData.CHECKNotice2);
+
+		game.Do("quit");
+		game = new TestGame(game.DataPath, true);
+		game.Do("tick 120", "click " + Notice + "ExitBtn", "tick 600");	// 두 번째 공지 하나만
+		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
+	}
+
 	[Fact]
 	public void StartStepsRunInOrderTablesThenNoticesThenTheSave()
 	{
@@ -52,10 +74,9 @@ public class StartTests
 	[Fact]
 	public void TablesFromTheTableServerAreReadAndTheVersionRemembered()
 	{
-		TestGame game = new TestGame();
-		game.Do("tick");
-		File.WriteAllText(Path.Combine(game.ServeTables(), "notice_Info.txt"), "1|notice_01|event");
-		game.Do("tick 600");
+		TestGame game = new TestGame(null, true);
+		File.WriteAllText(Path.Combine(game.DataPath, "server", "data.example", "notice_Info.txt"), "1|notice_01|event");
+		game.Do("tick 120", "click " + Notice + "ExitBtn", "tick 600");
 
 		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
 		Assert.False(DataManager.GetClass().m_bDataTableDownLoadError);

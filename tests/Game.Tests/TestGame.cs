@@ -13,14 +13,15 @@ public sealed class TestGame
 	public readonly string DataPath;
 	public readonly GamePlayer Player;
 
-	public TestGame(string dataPath = null)
+	// serve: 게임 서버는 이 컴퓨터의 폴더, 플레이어의 --server 처럼: 데이터 폴더 안의 stubs/server 사본 (테스트가 바꿀 수 있다).
+	public TestGame(string dataPath = null, bool serve = false)
 	{
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "knight-test-" + Guid.NewGuid().ToString("N"));
 		ClearStatics(typeof(GLS).Assembly);
 		ClearStatics(typeof(Host).Assembly);
 		typeof(DownLoadDataTable).GetField("m_nDownLoadCompleteCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 		Localization.language = "English";
-		Player = new GamePlayer(DataPath);
+		Player = new GamePlayer(DataPath, serve ? ServerCopy(DataPath) : null, 0);
 	}
 
 	// 게임 씬까지 간다.
@@ -32,18 +33,14 @@ public sealed class TestGame
 		return game;
 	}
 
-	// 테이블 서버를 이 컴퓨터의 폴더로 돌린다: 첫 프레임 뒤, 버전 확인 전에.
-	public string ServeTables()
+	static string ServerCopy(string dataPath)
 	{
-		string server = Path.Combine(DataPath, "server");
-		Directory.CreateDirectory(server);
-		File.WriteAllText(Path.Combine(server, "version_Info.txt"), "100");
-		DataManager data = DataManager.GetClass();
-		data.m_strDownVersionTableUrl = "file://" + server + "/version_Info.txt";
-		for (int i = 0; i < data.downFileList.Length; i++)
+		string server = Path.Combine(dataPath, "server"), stubs = Path.Combine(AppContext.BaseDirectory, "server");
+		foreach (string file in Directory.GetFiles(stubs, "*", SearchOption.AllDirectories))
 		{
-			File.Copy(Path.Combine(Host.ResourcesPath, "db", data.downFileList[i]), Path.Combine(server, data.downFileList[i]));
-			data.m_strDownDataTableUrl[i] = "file://" + server + "/" + data.downFileList[i];
+			string copy = Path.Combine(server, Path.GetRelativePath(stubs, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy, true);
 		}
 		return server;
 	}
@@ -56,16 +53,15 @@ public sealed class TestGame
 		return output;
 	}
 
-	// 튜토리얼을 마친 플레이어의 게임 화면. serveTables: 테이블 서버가 이 컴퓨터에 있다 (네트워크 검사 통과).
+	// 튜토리얼을 마친 플레이어의 게임 화면. serveTables: 게임 서버가 이 컴퓨터에 있다 (네트워크 검사 통과), 공지는 오늘 그만 보기.
 	public static TestGame Played(bool serveTables = false)
 	{
-		TestGame game = new TestGame();
+		TestGame game = new TestGame(null, serveTables);
 		game.Do("tick");
 		ConfigData config = GLS.Inst.ConfigData;
 		config.TutorialStep = 100;
 		config.QuestTutorial = config.WeaponTutorial = config.TreasureTutorial = true;
-		if (serveTables)
-			game.ServeTables();
+		config.CHECKNotice1 = config.CHECKNotice2 = Util.GetNowDate();
 		game.Do("tick 600");
 		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
 		Assert.Equal(serveTables, !DataManager.GetClass().m_bDataTableDownLoadError);
