@@ -66,8 +66,8 @@ public class DBReaderManager : MonoBehaviour
 		{
 			if (client)
 				m_Readers[i].ReadClient(m_Loader);
-			else
-				m_Readers[i].Read(m_Loader);
+			else if (!m_Readers[i].Read(m_Loader))
+				m_Readers[i].ReadClient(m_Loader);		// 받은 테이블을 읽지 못하면 기본 테이블
 
 			m_nProgress = (i + 1) * 100 / m_Readers.Count;
 			yield return null;

@@ -252,7 +252,7 @@ public class DBReaderGem : DBReader<DataGem>
 
         data.gemNo  	= int.Parse(arr[0]);
         data.iconName   = arr[1];
-		data.cash      	= float.Parse(arr[2]);
+		data.cash      	= float.Parse(arr[2], System.Globalization.CultureInfo.InvariantCulture);
         data.gemPlus  	= int.Parse(arr[3]);
         data.keyPlus    = int.Parse(arr[4]);
         data.googleCode = arr[5];

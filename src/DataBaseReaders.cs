@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 
 // db/<name>_Info 테이블을 한 줄씩 MakeData 로 넘기는 리더 (DataBaseReader.cs 와 같은 형식)
 public abstract class DBReaderTable<T> : DBReader<T>
@@ -26,8 +27,8 @@ public abstract class DBReaderTable<T> : DBReader<T>
 		string entry = !m_bClient && File.Exists(file) ? File.ReadAllText(file) : (Resources.Load(path, typeof(TextAsset)) as TextAsset).text;
 
 		entry = entry.Replace("\r\n", "\n");
-		entry = entry.Replace("|NULL|", "|0|");
-		string[] lines = entry.Split(new string[] { "\n" }, StringSplitOptions.None);
+		entry = Regex.Replace(entry, @"(?<=^|\|)NULL(?=\||$)", "0", RegexOptions.Multiline);
+		string[] lines = entry.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < lines.Length; i++)
 		{
 			if (MakeData(lines[i].Split(new string[] { "|" }, StringSplitOptions.None)) == false)

@@ -192,6 +192,7 @@ public class GameDataManager
 			_state = false;
 		}else {
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new PlayerStateBinder();
 			MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(playerData));
 			
 			Player = (PlayerState)bf.Deserialize(ms);
@@ -248,6 +249,7 @@ public class GameDataManager
 			
 			if(!string.IsNullOrEmpty(playerData)){
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new PlayerStateBinder();
 				MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(playerData));
 				
 				PlayerState awsPlayer = (PlayerState)bf.Deserialize(ms);
@@ -258,6 +260,7 @@ public class GameDataManager
 			playerData = dataset.Get ("playerData");
 			if(!string.IsNullOrEmpty(playerData)){
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new PlayerStateBinder();
 				MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(playerData));
 			
 				Player = (PlayerState)bf.Deserialize(ms);
@@ -832,6 +835,18 @@ public class GameDataManager
 
 	
 	#endregion //Saved Player Data
+	
+	// The dataset comes from the server and other devices: read PlayerState only
+	private class PlayerStateBinder : System.Runtime.Serialization.SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			if(typeName != typeof(PlayerState).FullName)
+				throw new System.Runtime.Serialization.SerializationException(typeName);
+			
+			return typeof(PlayerState);
+		}
+	}
 	
 	// Save data struct
 		[Serializable]

@@ -12,12 +12,12 @@ public class GameSceneTests
 	const string POP = "UI Root (3D)/";
 	static GameDataManager Gd => GameDataManager.instance;
 
-	// 적이 달려온 뒤 두 번 탭한다 (탭은 앞 탭이 정한 데미지를 깎는다).
+	// 적이 달려온 뒤 한 번 탭한다.
 	static void Kill(TestGame game, int frames = 30)
 	{
 		game.Do("tick 200");
 		Gd._monsterHP = 1;
-		game.Do("click " + ENEMY, "click " + ENEMY, "tick " + frames);
+		game.Do("click " + ENEMY, "tick " + frames);
 	}
 
 	static string Show(TestGame game, string path) => game.Do("show " + path);
@@ -32,7 +32,7 @@ public class GameSceneTests
 		game.Do("tick 200");
 		double hp = Gd._monsterHP;
 
-		game.Do("click " + ENEMY, "click " + ENEMY);
+		game.Do("click " + ENEMY);		// 첫 탭도 보이는 데미지만큼 깎는다
 
 		Assert.Contains("enemy_damage_0 \"15\"", Show(game, ENEMY));	// 공격력 25, 탭은 60 %
 		Assert.Equal(hp - 15, Gd._monsterHP, 3);
@@ -48,7 +48,7 @@ public class GameSceneTests
 		double hp = Gd._monsterHP;
 		string hit = "send " + UI + "Panel/MainBoard/Hero/objHero0 heroCollider";
 
-		game.Do(hit, hit);
+		game.Do(hit);
 
 		Assert.Equal(hp - 25, Gd._monsterHP, 3);		// 공격력 25
 		Assert.Contains("not an animation event: BuyGoogleInAppItem", game.Do("send " + UI + "gemBoardObj/ScrollViewObject/Gem4 BuyGoogleInAppItem"));
@@ -295,7 +295,8 @@ public class GameSceneTests
 		TestGame game = TestGame.Played();
 		game.Do("click " + UI + "TopBoard/OptionBtn", "tick");
 		Assert.Contains("OptionPopup(Clone)", Show(game, POP));
-		game.Do("key Escape", "tick");
+		GLS.Inst.PopupMgr.ShowPopup(PopupType.Alert, 1f);		// 1 초 뒤에 열릴 팝업도 닫힌다
+		game.Do("key Escape", "tick 90");
 		Assert.DoesNotContain("Popup(Clone)", Show(game, POP));
 
 		game.Do("key Escape", "tick");

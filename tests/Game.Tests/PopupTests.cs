@@ -203,6 +203,8 @@ public class PopupTests
 		game.Do("click " + UI + "DownBoard/Weapon", "tick");
 		Assert.True(Active(UI + "weaponBoardObj"));
 		Assert.Contains("Upgrade your weapon", game.Do("show " + step));
+		UIToggle weaponTab = Host.Find(UI + "DownBoard/Weapon").GetComponent<UIToggle>();
+		Assert.True(weaponTab.enabled && weaponTab.value);
 
 		game.Do("click " + UI + "weaponBoardObj/ScrollViewObject/Weapon1/objWeaponSell", "tick");
 		Assert.Equal(99, config.TutorialStep);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Amazon.CognitoSync.SyncManager;
@@ -17,9 +18,13 @@ public class ServiceTests
 	[Fact]
 	public void GemPackIsAddedOnlyWhenPaidAndTheStartPackGoesOnceBought()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");		// 소수점이 쉼표인 폰
 		TestGame game = TestGame.Played();
+		CultureInfo.CurrentCulture = culture;
 		string gems = UI + "gemBoardObj/ScrollViewObject/";
 		game.Do("click " + UI + "DownBoard/Gem");
+		Assert.Contains("txtCash \"$ 0,99\"", game.Do("show " + gems + "Gem1"));
 		GLS.Inst.LoadingUI.Show(true);
 		game.Do("click " + gems + "Gem1/objBuy");	// 미결제: purchaseFailedEvent 가 로딩을 닫고 아무것도 주지 않는다
 		Assert.False(GLS.Inst.LoadingUI.gameObject.activeSelf);

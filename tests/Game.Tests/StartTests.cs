@@ -58,7 +58,7 @@ public class StartTests
 	{
 		TestGame game = new TestGame();
 		List<DataManager.UpdateType> steps = new List<DataManager.UpdateType>();
-		for (int i = 0; i < 700; i++)	// 버전 확인은 10 초 뒤에도 한 번 더 파싱을 부른다
+		for (int i = 0; i < 700; i++)	// 버전 확인의 10 초 시간 제한 뒤까지
 		{
 			game.Do("tick");
 			DataManager.UpdateType step = DataManager.GetClass().m_nCurrentStartType;
@@ -75,12 +75,16 @@ public class StartTests
 	public void TablesFromTheTableServerAreReadAndTheVersionRemembered()
 	{
 		TestGame game = new TestGame(null, true);
-		File.WriteAllText(Path.Combine(game.DataPath, "server", "data.example", "notice_Info.txt"), "1|notice_01|event");
+		string tables = Path.Combine(game.DataPath, "server", "data.example");
+		File.WriteAllText(Path.Combine(tables, "notice_Info.txt"), "1|notice_01|event\n");		// 끝 줄바꿈
+		string quests = Path.Combine(tables, "quest_Info.txt");
+		File.WriteAllText(quests, File.ReadAllText(quests).Replace("1|10|1|10|0|", "1|10|1|NULL|NULL|"));
 		game.Do("tick 120", "click " + Notice + "ExitBtn", "tick 600");
 
 		Assert.Equal(SceneType.GameScene, GLS.Inst.SceneMgr.CurrSceneType);
 		Assert.False(DataManager.GetClass().m_bDataTableDownLoadError);
 		Assert.Equal(100, GLS.Inst.ConfigData.RESOURCEVer);
 		Assert.Single(GameData.Instance.mNotices.ToList());		// 기본 테이블에는 공지가 둘
+		Assert.Equal(0, GameData.Instance.mQuests.Get(1).plusGold);		// NULL 은 0
 	}
 }

@@ -15,6 +15,7 @@ public class DownLoadVersionTable : MonoBehaviour
 		{
 			DataManager.GetClass().m_bDataTableDownLoadError = true;
 			DataManager.GetClass().StartParsing();//다운로드 에러시에도 xml 파싱처리 해준다.
+			Destroy(gameObject);
 		}
 		else
 		{

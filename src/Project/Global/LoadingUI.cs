@@ -62,6 +62,7 @@ public class LoadingUI : MonoBehaviour
 
     public void Show(bool show)
     {
+        m_fLoadingTime = 0f;
         gameObject.SetActive(show);
     }
 

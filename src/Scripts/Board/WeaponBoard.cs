@@ -71,9 +71,9 @@ public class WeaponBoard : MonoBehaviour
         if (weaponNumber < 0)
             weaponNumber = 0;
 
-        if (GameDataManager.instance._weaponNumber[GameDataManager.instance._hero] < GLS.Inst.GameMgr.weaponItems.Length)
+        if (weaponNumber < GLS.Inst.GameMgr.weaponItems.Length)
         {
-            if (GLS.Inst.GameMgr.weaponItems[GameDataManager.instance._weaponNumber[GameDataManager.instance._hero]].level == 0)
+            if (GLS.Inst.GameMgr.weaponItems[weaponNumber].level == 0)
             {
                 weaponNumber--;
             }

@@ -60,7 +60,8 @@ public class SoundManager : MonoBehaviour
 
         string keyStr = GetSoundTypeString( sceneSoundType );
 
-        AudioSource aSrc = m_SceneSoundList[ keyStr ];
+        AudioSource aSrc = null;
+        m_SceneSoundList.TryGetValue( keyStr, out aSrc );
         if( aSrc == null )
             return;
 
@@ -107,7 +108,8 @@ public class SoundManager : MonoBehaviour
         if( m_GlobalSound == null )
             return;;
 
-        AudioSource aSrc = m_GlobalSoundList[ globalSoundType.ToString( ) ];
+        AudioSource aSrc = null;
+        m_GlobalSoundList.TryGetValue( globalSoundType.ToString( ), out aSrc );
         if( aSrc == null )
             return;
 
@@ -164,7 +166,8 @@ public class SoundManager : MonoBehaviour
 
         string keyStr = GetSoundTypeString( sceneSoundType );
 
-        AudioSource aSrc = m_SceneSoundList[ keyStr ];
+        AudioSource aSrc = null;
+        m_SceneSoundList.TryGetValue( keyStr, out aSrc );
         if( aSrc == null )
             return;
 
@@ -179,7 +182,8 @@ public class SoundManager : MonoBehaviour
         if( m_GlobalSound == null )
             return;
 
-        AudioSource aSrc = m_GlobalSoundList[ globalSoundType.ToString( ) ];
+        AudioSource aSrc = null;
+        m_GlobalSoundList.TryGetValue( globalSoundType.ToString( ), out aSrc );
         if( aSrc == null )
             return;
 

@@ -362,6 +362,16 @@ public class EnemyController : MonoBehaviour {
 
 		}
 		if(!enemyDie) {
+			enemyDamageCri = HeroController.instance.heroCriticalCalculate();
+			enemyDamage = HeroController.instance.heroAttackCalculate(enemyDamageCri);
+			if(target) {
+				if(GameDataManager.instance._nowStage <= 100) {
+					enemyDamage = enemyDamage * 0.6f;
+				} else if(GameDataManager.instance._nowStage > 100) {
+					float bonus = 1 + (GameDataManager.instance._nowStage / 100 - 1) * 0.2f;
+					enemyDamage = enemyDamage * bonus;
+				}
+			}
 			GameDataManager.instance._monsterHP -= enemyDamage;
 			if(!enemyDieCheck && GameDataManager.instance._monsterHP <= 0 && !enemyDie && gameObject.activeSelf) {
 				GameUIManager.instance.enemyClickYes = true;
@@ -378,22 +388,11 @@ public class EnemyController : MonoBehaviour {
                 GameObject goParentTarget = GLS.Inst.UIMgrObj.transform.FindChild("GameSceneUI/Panel/MainBoard").gameObject;
                 GameObject enemy_die_FX = Util.MakeEffectFX("e_9008", goParentTarget);
                 enemy_die_FX.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.2f, gameObject.transform.position.z);
-                enemy_die_FX.transform.localScale = new Vector3(200, 0, 0);
+                enemy_die_FX.transform.localScale = new Vector3(200, 200, 200);
 
                 enemyDieCheck = true;
 				StartCoroutine(enemyDestroy());
 			} else {
-				enemyDamageCri = HeroController.instance.heroCriticalCalculate();
-				enemyDamage = HeroController.instance.heroAttackCalculate(enemyDamageCri);
-				if(target) {
-					if(GameDataManager.instance._nowStage <= 100) {
-						enemyDamage = enemyDamage * 0.6f;
-					} else if(GameDataManager.instance._nowStage > 100) {
-						float bonus = 1 + (GameDataManager.instance._nowStage / 100 - 1) * 0.2f;
-						enemyDamage = enemyDamage * bonus;
-					}
-				}
-
 				if(gameObject.activeSelf && GameDataManager.instance._monsterHP <= enemyDamage) {
 					HeroController.instance.heroAnimation(false, 0, false, true);
 				}

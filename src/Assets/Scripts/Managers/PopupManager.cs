@@ -9,6 +9,7 @@ public class PopupManager : MonoBehaviour
     private Dictionary<PopupBase, PopupBase> m_PopupLoadedList;
     private Dictionary<PopupBase, PopupBase> m_PopupLateLoadedList;
     private Dictionary<PopupBase, PopupBase> m_PopupUpdateList;
+    private Dictionary<PopupBase, PopupBase> m_PopupDelayedList;    // 지연 시간을 기다리는 popup
 
     void Start()
     {
@@ -16,6 +17,7 @@ public class PopupManager : MonoBehaviour
         m_PopupLoadedList = new Dictionary<PopupBase, PopupBase>();
         m_PopupLateLoadedList = new Dictionary<PopupBase, PopupBase>();
         m_PopupUpdateList = new Dictionary<PopupBase, PopupBase>();
+        m_PopupDelayedList = new Dictionary<PopupBase, PopupBase>();
     }
 
     void Update()
@@ -74,6 +76,7 @@ public class PopupManager : MonoBehaviour
     public PopupBase ShowPopup(PopupType type, float delayTime)
     {
         PopupBase newPopup = CreatePopup(type);
+        m_PopupDelayedList.Add(newPopup, newPopup);
         StartCoroutine(PopupDelayer(newPopup, delayTime));
 
         return newPopup;
@@ -81,6 +84,7 @@ public class PopupManager : MonoBehaviour
 
     public void DestroyPopup(PopupBase popup)
     {
+        m_PopupDelayedList.Remove(popup);
         if (m_PopupCreatedList.ContainsKey(popup) || m_PopupLoadedList.ContainsKey(popup) ||
             m_PopupLateLoadedList.ContainsKey(popup) || m_PopupUpdateList.ContainsKey(popup))
         {
@@ -119,6 +123,10 @@ public class PopupManager : MonoBehaviour
             list.Add(popup);
         }
         foreach (PopupBase popup in m_PopupUpdateList.Keys)
+        {
+            list.Add(popup);
+        }
+        foreach (PopupBase popup in m_PopupDelayedList.Keys)
         {
             list.Add(popup);
         }
@@ -269,6 +277,7 @@ public class PopupManager : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
 
-        m_PopupCreatedList.Add(popup, popup);
+        if (m_PopupDelayedList.Remove(popup))
+            m_PopupCreatedList.Add(popup, popup);
     }
 }

@@ -54,11 +54,11 @@ public class SceneManager : MonoBehaviour
             {      // 일본어
                 GLS.Inst.ConfigData.LOCALIZATIONType = 3;
             }
-            else if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
+            else if (Application.systemLanguage == SystemLanguage.ChineseTraditional)
             {      // 중국어
                 GLS.Inst.ConfigData.LOCALIZATIONType = 4;
             }
-            else if (Application.systemLanguage == SystemLanguage.ChineseTraditional || Application.systemLanguage == SystemLanguage.Chinese)
+            else if (Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.Chinese)
             {       // 중국어
                 GLS.Inst.ConfigData.LOCALIZATIONType = 5;
             }

@@ -64,7 +64,7 @@ public class UIBinding
 	public static byte[] GetGreeThumnail(string str)
 	{
 		
-		if(Application.platform !=  RuntimePlatform.OSXEditor)
+		if(Application.platform == RuntimePlatform.Android)
 			return utilClass.CallStatic<byte[]>("url2image", str);
 		
 		return null;
@@ -91,7 +91,7 @@ public class UIBinding
 		}
 		else
 		{
-			Application.ExternalEval( "window.open('www.naver.com')'" );
+			Application.ExternalEval( "window.open('" + url + "')" );
 		}
 	}
 

@@ -193,6 +193,11 @@ public class LuckyBonusPopup : PopupBase
 			m_SpinBtnObj.SetActive( true );
 			m_WatchBtnObj.SetActive( false );
 			m_YesBtnObj.SetActive( false );
+
+			for (int i = 0; i < 5; i++) 
+			{
+				soundStop[i] = false;
+			}
 		}
 	}
 	

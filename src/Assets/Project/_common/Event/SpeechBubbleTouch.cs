@@ -19,6 +19,11 @@ public class SpeechBubbleTouch : MonoBehaviour
 	
 	void OnPress(bool pressed)
 	{
+		if( pressed == false && _isPressed == false )
+		{
+			return;
+		}//드래그로 이미 뗐을 때
+		
 		_isPressed = pressed;
 		
 		if( _isPressed == true )

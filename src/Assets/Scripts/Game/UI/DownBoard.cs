@@ -239,6 +239,9 @@ public class DownBoard : MonoBehaviour {
 				
 				for(int i = 0; i < 5; ++i)
 				{
+					if(i == 1)
+						continue;
+					
 					objBoardToggle[i].GetComponent<UIToggle>().enabled = false;
 					objBoardToggle[i].GetComponent<UIToggle>().value = false;
 				}

@@ -28,8 +28,8 @@ public class Shake : MonoBehaviour
                     originRotation[i].y + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1,
                     originRotation[i].z + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1,
                     originRotation[i].w + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1);
-                shake_intensity -= shake_decay;
             }
+            shake_intensity -= shake_decay;
         }
         else
         {
