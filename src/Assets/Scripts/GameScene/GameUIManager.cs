@@ -61,7 +61,7 @@ public class GameUIManager : MonoBehaviour
 	private GameObject m_WorldObj;
 	private GameObject m_WorldBtnObj, m_OptionBtnObj, m_LuckyBonusBtnObj, m_AdFairyBtnObj, m_GiftBoxBtnObj;
 	private GameObject[] m_BoardObj;
-	private UIToggle[] m_Toggle = new UIToggle[5];
+	private UIToggle[] m_Toggle = new UIToggle[(int)eMENUSTATE.TOTAL];
 	private UILabel m_GoldText, m_GemText, m_KeyText, m_StageText;
 
 	private EnemyController m_Enemy;
@@ -106,7 +106,7 @@ public class GameUIManager : MonoBehaviour
 
 		// 튜토리얼 단계의 보드
 		int step = GLS.Inst.ConfigData.TutorialStep;
-		SelectBoard((step == 5 || step == 6) ? 1 : (step >= 7 && step <= 9) ? 2 : 0);
+		SelectBoard((int)((step == 5 || step == 6) ? eMENUSTATE.WEAPON : (step >= 7 && step <= 9) ? eMENUSTATE.TREASURE : eMENUSTATE.QUEST));
 		SetWorldActive(step < 6 || step >= 10);
 		m_DownBoard.SetTutorialStep();
 
@@ -158,7 +158,7 @@ public class GameUIManager : MonoBehaviour
 		for (int i = 0; i < m_TreasureList.Length; i++)
 			m_TreasureList[i].SetShopData(gm.treasureItems[i]);
 
-		m_ItemList = MakeList(m_ItemList, gm.itemItems.Length, m_BoardObj[3].transform.FindChild("ScrollViewObject"), "ItemShopList", "Item");
+		m_ItemList = MakeList(m_ItemList, gm.itemItems.Length, m_BoardObj[(int)eMENUSTATE.ITEM].transform.FindChild("ScrollViewObject"), "ItemShopList", "Item");
 		for (int i = 0; i < m_ItemList.Length; i++)
 			m_ItemList[i].SetShopData(gm.itemItems[i]);
 
@@ -251,8 +251,8 @@ public class GameUIManager : MonoBehaviour
 
 		// 아래 탭 : 메뉴 순서의 토글
 		m_DownBoard = t.FindChild("DownBoard").GetComponent<DownBoard>();
-		m_DownBoard.objBoardToggle = new GameObject[5];
-		for (int i = 0; i < 5; i++)
+		m_DownBoard.objBoardToggle = new GameObject[(int)eMENUSTATE.TOTAL];
+		for (int i = 0; i < (int)eMENUSTATE.TOTAL; i++)
 		{
 			int index = i;
 			m_DownBoard.objBoardToggle[i] = m_DownBoard.transform.FindChild(m_TabNames[i]).gameObject;
@@ -369,7 +369,7 @@ public class GameUIManager : MonoBehaviour
 	public void LoadGemData(ShopItemData[] gems)
 	{
 		int start = GameDataManager.instance._startPackNewUse > 0 ? 1 : 0;
-		m_GemList = MakeList(m_GemList, gems.Length - start, m_BoardObj[4].transform.FindChild("ScrollViewObject"), "GemShopList", "Gem");
+		m_GemList = MakeList(m_GemList, gems.Length - start, m_BoardObj[(int)eMENUSTATE.GEM].transform.FindChild("ScrollViewObject"), "GemShopList", "Gem");
 		for (int i = 0; i < m_GemList.Length; i++)
 		{
 			m_GemList[i].name = "Gem" + gems[i + start].sortNo;
@@ -682,15 +682,15 @@ public class GameUIManager : MonoBehaviour
 
 		// 탭의 첫 튜토리얼
 		int tab = (int)_MenuState;
-		if (tab > 2 || m_bTabTutorial[tab] || !m_BoardObj[tab].activeSelf)
+		if (tab > (int)eMENUSTATE.TREASURE || m_bTabTutorial[tab] || !m_BoardObj[tab].activeSelf)
 			return;
 
 		m_bTabTutorial[tab] = true;
-		if (tab == 0 && !config.QuestTutorial)
+		if (_MenuState == eMENUSTATE.QUEST && !config.QuestTutorial)
 			(GLS.Inst.PopupMgr.ShowPopup(PopupType.QuestTutorial) as QuestTutorialPopup).SetMessageText(string.Empty);
-		else if (tab == 1 && !config.WeaponTutorial)
+		else if (_MenuState == eMENUSTATE.WEAPON && !config.WeaponTutorial)
 			(GLS.Inst.PopupMgr.ShowPopup(PopupType.WeaponTutorial) as WeaponTutorialPopup).SetMessageText(string.Empty);
-		else if (tab == 2 && !config.TreasureTutorial)
+		else if (_MenuState == eMENUSTATE.TREASURE && !config.TreasureTutorial)
 			(GLS.Inst.PopupMgr.ShowPopup(PopupType.TreasureTutorial) as TreasureTutorialPopup).SetMessageText(string.Empty);
 	}
 
@@ -1038,7 +1038,7 @@ public class GameUIManager : MonoBehaviour
 		}
 
 		InitGameScene();
-		SelectBoard(0);
+		SelectBoard((int)eMENUSTATE.QUEST);
 
 		if (config.TutorialStep >= 10)
 			SetWorldActive(true);
