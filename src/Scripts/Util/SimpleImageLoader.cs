@@ -65,7 +65,7 @@ public class SimpleImageLoader : MonoBehaviour
 		else
 		{
 			DataManager.GetClass().m_nCurrentStartType = DataManager.UpdateType.FacebookLogin;
-			Destroy(((MonoBehaviour)NoticePopup.g_class).gameObject);
+			Destroy(NoticePopup.g_class.gameObject);
 		}
 
 		if(m_ImageLoadEndCallBack != null)
