@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// 게임 화면의 일: 전투, 퀘스트, 무기, 영웅, 보물, 아이템, 타임워프, 뒤로 키, 일시정지 저장. 그리고 그 밑의 규칙.
+// 게임 화면: 전투, 퀘스트, 무기, 영웅, 보물, 아이템, 타임워프, 뒤로 키, 일시정지 저장. 그리고 그 밑의 규칙.
 public class GameSceneTests
 {
 	const string UI = "GUI Parent/UI Manager/GameSceneUI/";
@@ -23,7 +23,7 @@ public class GameSceneTests
 	static string Show(TestGame game, string path) => game.Do("show " + path);
 	static string Text(string key) => " \"" + Localization.Get(key) + "\"";
 
-	// 2 Fight
+	// Fight
 	[Fact]
 	public void ATapOnTheEnemyShowsItsDamageAndLowersItsHp()
 	{
@@ -87,7 +87,7 @@ public class GameSceneTests
 		Assert.Contains("StageText \"2-1\"", Show(game, UI + "TopBoard"));
 	}
 
-	// 3 Quests
+	// Quests
 	[Fact]
 	public void AQuestCostsItsShownPriceAndPaysWhenItsIconIsTappedOnTime()
 	{
@@ -121,7 +121,7 @@ public class GameSceneTests
 		Assert.Equal(20000 - 100 - 10000 + 30, Gd._gold);
 	}
 
-	// 4 Weapons
+	// Weapons
 	[Fact]
 	public void AWeaponUpgradedWithGoldRaisesAttack()
 	{
@@ -136,7 +136,7 @@ public class GameSceneTests
 		Assert.Contains("txtAttack \"31\"", Show(game, WEAPON));	// 25 + 6
 	}
 
-	// 5 Heroes
+	// Heroes
 	// 두 번째 영웅이 열린 저장으로 다시 시작한다.
 	static TestGame WithTwoHeroes()
 	{
@@ -213,7 +213,7 @@ public class GameSceneTests
 		Assert.Equal(0, Gd._hero);
 	}
 
-	// 6 Treasures
+	// Treasures
 	[Fact]
 	public void ATreasureBoughtWithKeysAppliesItsAbility()
 	{
@@ -228,7 +228,7 @@ public class GameSceneTests
 		Assert.Contains("enemy_damage_1 \"16\"", Show(game, ENEMY));		// 25 * 1.1 * 0.6
 	}
 
-	// 7 Items
+	// Items
 	[Fact]
 	public void ABoostBoughtWithGemsThroughTheGemBuyPopupStartsItsTimer()
 	{
@@ -259,7 +259,7 @@ public class GameSceneTests
 		Assert.DoesNotContain("objBuy", shown);
 	}
 
-	// 9 Time warp
+	// Time warp
 	[Fact]
 	public void AtStage70TheTimeWarpShowsItsKeysAndRestartsTheRun()
 	{
@@ -288,7 +288,7 @@ public class GameSceneTests
 		Assert.Null(Host.Find(POP + "TimeWarpPopup(Clone)"));
 	}
 
-	// 20 Back key, 21 Pause and quit
+	// Back key, pause and quit
 	[Fact]
 	public void TheBackKeyClosesPopupsThenAsksToLeaveAndYesSavesAndQuits()
 	{

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// 일이 기대는 규칙: 숫자와 시간 표시, 저장 암호화, 테이블 읽기.
+// 규칙: 숫자와 시간 표시, 저장 암호화, 테이블 읽기.
 public class RuleTests
 {
 	[Theory]
