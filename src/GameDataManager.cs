@@ -122,12 +122,12 @@ public class GameDataManager
 			Player.weaponLevel[i][0] = 1;
 		}
 		
-		Player.critical = 50;
-		Player.criProbability = 5;
+		Player.critical = GameUIManager.CRITICAL_BASE;
+		Player.criProbability = GameUIManager.CRIPROBABILITY_BASE;
 		
 		Player.attack = GLS.Inst.GameMgr.weaponItems[0].attack;
 		
-		instance._gold = 1200;
+		instance._gold = GameUIManager.START_GOLD;
 		Player.gem = 0;
 		Player.key = 0;
 		Player.worldStage = 1;

@@ -91,7 +91,7 @@ public class EnemyController : MonoBehaviour {
 			enemy_sprite.MakePixelPerfect();
 			enemy_sprite.gameObject.transform.localPosition = new Vector3(enemyStayDataPosition[enemyNumber, 0], enemyStayDataPosition[enemyNumber, 1], 0);
 
-			if(GameDataManager.instance._nowSubStage == 4) {
+			if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE) {
 				if(GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 					enemy_sprite.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 					enemy_sprite.gameObject.transform.localPosition = new Vector3(enemyStayDataPosition[enemyNumber, 0] * 1.5f, enemyStayDataPosition[enemyNumber, 1] * 1.5f, 0);
@@ -108,7 +108,7 @@ public class EnemyController : MonoBehaviour {
 	}
 
 	void GetEnemyInfo() {
-		if(GameDataManager.instance._nowSubStage < 4) {
+		if(GameDataManager.instance._nowSubStage < GameUIManager.BOSS_SUBSTAGE) {
 			enemyTotalHp = NormalMonsterHp();
 			enemyDieGold = enemyTotalHp * 1.5;
 
@@ -169,7 +169,7 @@ public class EnemyController : MonoBehaviour {
         int randomNum   = 0;    //랜덤 계산변수.
 
 		enemyGoldType = false;
-		if(GameDataManager.instance._nowSubStage == 4 && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
+		if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 			enemyNumber = ENEMY_GOLD + GameDataManager.instance._worldField;
 		} else {
 			randomNum = Util.GetRand(0, 99);
@@ -190,7 +190,7 @@ public class EnemyController : MonoBehaviour {
 		enemy_sprite.MakePixelPerfect();
 		enemy_sprite.gameObject.transform.localPosition = new Vector3(enemyStayDataPosition[enemyNumber, 0], enemyStayDataPosition[enemyNumber, 1], 0);
 
-		if(GameDataManager.instance._nowSubStage == 4) {
+		if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE) {
 			if(GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 				enemy_sprite.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			} else {
@@ -210,7 +210,7 @@ public class EnemyController : MonoBehaviour {
 		float localPosY = enemy_sprite.gameObject.transform.localPosition.y + enemy_sprite.height;
 		float localTarget_posY = enemy_sprite.gameObject.transform.localPosition.y + enemy_sprite.height * 0.8f;
 
-		if(GameDataManager.instance._nowSubStage == 4) {
+		if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE) {
 			if(GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 				localPosY = enemy_sprite.gameObject.transform.localPosition.y + enemy_sprite.height * 1.5f;
 				localTarget_posY = enemy_sprite.gameObject.transform.localPosition.y + enemy_sprite.height * 1.5f * 0.8f;
@@ -312,7 +312,7 @@ public class EnemyController : MonoBehaviour {
 	}
 
 	IEnumerator enemyDestroy() {
-		if(GameDataManager.instance._nowSubStage == 4 && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
+		if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 
 			Time.timeScale = GLS.Inst.GameMgr.m_fTimeScale;
 			GLS.Inst.GameMgr.m_fTimeScale = 0;
@@ -375,7 +375,7 @@ public class EnemyController : MonoBehaviour {
 			GameDataManager.instance._monsterHP -= enemyDamage;
 			if(!enemyDieCheck && GameDataManager.instance._monsterHP <= 0 && !enemyDie && gameObject.activeSelf) {
 				GameUIManager.instance.enemyClickYes = true;
-				if(GameDataManager.instance._nowSubStage == 4 && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
+				if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE && GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 
 					GLS.Inst.GameMgr.m_fTimeScale = Time.timeScale;
 					Time.timeScale = 0.1f;
@@ -421,7 +421,7 @@ public class EnemyController : MonoBehaviour {
 			enemy_sprite.MakePixelPerfect();
 			enemy_sprite.gameObject.transform.localPosition = new Vector3(enemyDataPosition[enemyNumber, 0], enemyDataPosition[enemyNumber, 1], 0);
 
-			if(GameDataManager.instance._nowSubStage == 4) {
+			if(GameDataManager.instance._nowSubStage == GameUIManager.BOSS_SUBSTAGE) {
 				if(GameDataManager.instance._nowStage == GameUIManager.instance.CheckBossStage()) {
 					enemy_sprite.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 					enemy_sprite.gameObject.transform.localPosition = new Vector3(enemyDataPosition[enemyNumber, 0] * 1.5f, enemyDataPosition[enemyNumber, 1] * 1.5f, 0);

@@ -12,14 +12,14 @@ public class GameUIManager : MonoBehaviour
 
 	private const string SCENE_RES_PATH = "Prefabs/GameScene/";
 	private const int TIMEWARP_STAGE = 70;				// 타임워프 가능 스테이지
-	private const int BOSS_SUBSTAGE = 4;				// 적 4마리 다음 보스
+	public const int BOSS_SUBSTAGE = 4;				// 적 4마리 다음 보스
 	private const int CASTLE_STAGE = 100;				// 성 하나 = 100 스테이지
-	private const int CASTLE_TOTAL = 7;					// 월드 하나 = 성 7개
-	private const int WORLD_TOTAL = 4;
-	private const int WEAPON_LEVELMAX = 5;
-	private const int CRITICAL_BASE = 50;				// FileGameDataInit 의 기본값
-	private const int CRIPROBABILITY_BASE = 5;
-	private const double START_GOLD = 1200;
+	public const int CASTLE_TOTAL = 7;					// 월드 하나 = 성 7개
+	public const int WORLD_TOTAL = 4;
+	public const int WEAPON_LEVELMAX = 5;
+	public const int CRITICAL_BASE = 50;				// FileGameDataInit 의 기본값
+	public const int CRIPROBABILITY_BASE = 5;
+	public const double START_GOLD = 1200;
 	private const float ITEM_TIME = 600f;				// 부스트 아이템 시간
 	private const float AD_FAIRY_TIME = 300f;			// 요정이 다시 나오는 시간
 

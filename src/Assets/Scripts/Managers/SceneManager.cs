@@ -44,66 +44,66 @@ public class SceneManager : MonoBehaviour
             GLS.Inst.ConfigData.APPStart = true;
             if (Application.systemLanguage == SystemLanguage.Spanish)
             {           // 스페인어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 1;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_SPANISH;
             }
             else if (Application.systemLanguage == SystemLanguage.Portuguese)
             {      // 포르투칼어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 2;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_PORTUGUESE;
             }
             else if (Application.systemLanguage == SystemLanguage.Japanese)
             {      // 일본어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 3;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_JAPANESE;
             }
             else if (Application.systemLanguage == SystemLanguage.ChineseTraditional)
             {      // 중국어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 4;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_TAIWANESE;
             }
             else if (Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.Chinese)
             {       // 중국어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 5;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_CHINESE;
             }
             else if (Application.systemLanguage == SystemLanguage.Thai)
             {       // 태국어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 6;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_THAI;
             }
             else if (Application.systemLanguage == SystemLanguage.Indonesian)
             {       // 인도네시아어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 7;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_INDONESIA;
             }
             else
             {                                         // 영어
-                GLS.Inst.ConfigData.LOCALIZATIONType = 0;
+                GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_ENGLISH;
             }
         }
-        if (GLS.Inst.ConfigData.LOCALIZATIONType == 0)
+        if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_ENGLISH)
         {       // 영어
             Localization.language = "English";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 1)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_SPANISH)
         {   // 스페인어
             Localization.language = "Español";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 2)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_PORTUGUESE)
         {   // 포르투칼어
             Localization.language = "Portugués";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 3)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_JAPANESE)
         {   // 일본어
             Localization.language = "日本語";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 4)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_TAIWANESE)
         {   // 중국어
             Localization.language = "繁体中文";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 5)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_CHINESE)
         {                     // 중국어
             Localization.language = "中文";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 6)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_THAI)
         {
             Localization.language = "ภาษาไทย";
         }
-        else if (GLS.Inst.ConfigData.LOCALIZATIONType == 7)
+        else if (GLS.Inst.ConfigData.LOCALIZATIONType == GLConst.L_INDONESIA)
         {
             Localization.language = "Bahasa Indonesia";
         }

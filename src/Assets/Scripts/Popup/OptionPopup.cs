@@ -618,42 +618,42 @@ public class OptionPopup : PopupBase
 		if (change_language == "English")
 		{
 			Localization.language = "English";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 0;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_ENGLISH;
 		}
 		else if (change_language == "Español")
 		{
 			Localization.language = "Español";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 1;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_SPANISH;
 		}
 		else if (change_language == "Portugués")
 		{
 			Localization.language = "Portugués";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 2;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_PORTUGUESE;
 		}
 		else if (change_language == "日本語")
 		{
 			Localization.language = "日本語";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 3;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_JAPANESE;
 		}
 		else if (change_language == "繁体中文")
 		{
 			Localization.language = "繁体中文";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 4;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_TAIWANESE;
 		}
 		else if (change_language == "中文")
 		{
 			Localization.language = "中文";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 5;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_CHINESE;
 		}
 		else if (change_language == "ภาษาไทย")
 		{
 			Localization.language = "ภาษาไทย";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 6;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_THAI;
 		}
 		else if (change_language == "Bahasa Indonesia")
 		{
 			Localization.language = "Bahasa Indonesia";
-			GLS.Inst.ConfigData.LOCALIZATIONType = 7;
+			GLS.Inst.ConfigData.LOCALIZATIONType = GLConst.L_INDONESIA;
 		}
 
 		if(pre_langauge != GLS.Inst.ConfigData.LOCALIZATIONType)

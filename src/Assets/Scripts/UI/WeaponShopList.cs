@@ -33,7 +33,7 @@ public class WeaponShopList : MonoBehaviour
 		if (_item.sortNo >= 20 && _item.sortNo <= 39) txtLevel.color = new Color(0.1725f, 0.9333f, 1f);
 		if (_item.sortNo >= 40                      ) txtLevel.color = new Color(0.9333f, 0.5647f, 1f);
 		
-		if (_item.level < 5)
+		if (_item.level < GameUIManager.WEAPON_LEVELMAX)
 		{
 			if (_item.level == 0)  txtAttackPlus.text = "+ 0";
 			else                   txtAttackPlus.text = "+ " + Util.DoubleToStringPrint(_item.attackPlus);

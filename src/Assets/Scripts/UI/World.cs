@@ -55,7 +55,7 @@ public class World : MonoBehaviour
 			GLS.Inst.TapjoyMgr.CreateWorldMap2Placement();
 			GLS.Inst.SoundMgr.PlayGlobalSound(PlayType.OneShot, GlobalSound.ButtonNormal02);
 			
-			if (worldIndex < 4) worldIndex ++;
+			if (worldIndex < GameUIManager.WORLD_TOTAL) worldIndex ++;
 			
 			DrawWorldMapName();
 			WorldStage.instance.WorldFieldData();
@@ -90,7 +90,7 @@ public class World : MonoBehaviour
 			objRightBtn.SetActive(true);
 		}
 		
-		else if (worldIndex == 4)
+		else if (worldIndex == GameUIManager.WORLD_TOTAL)
 		{
 			objLeftBtn.SetActive(true);
 			objRightBtn.SetActive(false);

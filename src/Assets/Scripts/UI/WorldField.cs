@@ -261,7 +261,7 @@ public class WorldField : MonoBehaviour
 			objSpeechBubble.transform.FindChild("Label").transform.localPosition = new Vector3(lbVector.x, 12f, lbVector.z);
 		}
 		
-		int fieldIndex	= (data.sortNo - 1) + (World.instance.worldIndex - 1) * 7;
+		int fieldIndex	= (data.sortNo - 1) + (World.instance.worldIndex - 1) * GameUIManager.CASTLE_TOTAL;
 		timeWarpGage.fillAmount = GameDataManager.instance._worldStar[fieldIndex] / 5f;
 	}
 }

@@ -8,7 +8,7 @@ public class WorldStage : MonoBehaviour
 	public static WorldStage		instance;
 	
 	
-	public WorldField[]				fields			= new WorldField[8];
+	public WorldField[]				fields			= new WorldField[FIELD_TOTAL];
 	public DataFormField[] 			fieldItems;
 	public DataFormField 			_fieldForm; 						// 스테이지 데이터
 	public UISprite					spriteMap;							// 지도 이미지
@@ -118,9 +118,9 @@ public class WorldStage : MonoBehaviour
 		
 		spriteMap.spriteName = "field_map_" + World.instance.worldIndex;
 		
-		fieldItems			= new DataFormField[8];
+		fieldItems			= new DataFormField[FIELD_TOTAL];
 		
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < FIELD_TOTAL; i++)
 		{
 			_fieldForm 		= GameData.Instance.mFields.Get(World.instance.worldIndex * 100 + (i + 1));
 			_fieldForm.sortNo = i + 1;
@@ -129,7 +129,7 @@ public class WorldStage : MonoBehaviour
 			
 			// 초기화
 			fields[i].SetData(_fieldForm);
-			fields[i].gameObject.transform.localPosition = new Vector3(fieldsPosition[worldIndex * 8 + i, 0], fieldsPosition[worldIndex * 8 + i, 1], fields[i].gameObject.transform.position.z);
+			fields[i].gameObject.transform.localPosition = new Vector3(fieldsPosition[worldIndex * FIELD_TOTAL + i, 0], fieldsPosition[worldIndex * FIELD_TOTAL + i, 1], fields[i].gameObject.transform.position.z);
 		}
 
 		for (int i = 0; i < 6; i++)

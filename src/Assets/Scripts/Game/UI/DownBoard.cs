@@ -31,7 +31,7 @@ public class DownBoard : MonoBehaviour {
 	void Start()
 	{
 		instance = this;
-		downState = 5;
+		downState = (int)GameUIManager.eMENUSTATE.TOTAL;
 
 		FindGameObjects();
 	}
@@ -43,7 +43,7 @@ public class DownBoard : MonoBehaviour {
 		if(downState != state)
 		{
 			downState = state;
-			if((int)GameUIManager.instance._MenuState == 0)
+			if(GameUIManager.instance._MenuState == GameUIManager.eMENUSTATE.QUEST)
 			{
 				questIcon.GetComponent<UISprite>().alpha = 1f;
 				weaponIcon.GetComponent<UISprite>().alpha = 0.5f;
