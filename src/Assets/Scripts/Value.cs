@@ -28,7 +28,7 @@ public class Value
 			return 0;
 		return System.Convert.ToUInt32(str);
 	}
-	public static long GetDobule(string str)
+	public static long GetLong(string str)
 	{
 		if(0 == str.CompareTo(string.Empty))
 			return 0;

@@ -435,15 +435,15 @@ public class EnemyController : MonoBehaviour {
 	}
     
 	public bool UpdateCheckMonsterDie() {
-        bool goldType = false;
+        bool monsterDie = false;
 		enemyDamageCri = HeroController.instance.heroCriticalCalculate();
 		enemyDamage = HeroController.instance.heroAttackCalculate(enemyDamageCri);
 
 		if(GameDataManager.instance._monsterHP <= enemyDamage && !enemyDie && gameObject.activeSelf) {
-			goldType = true;
+			monsterDie = true;
 		}
 		
-		return goldType;
+		return monsterDie;
 	}
     /// <summary>
     /// 골드 떨어지는 이펙트.
@@ -468,7 +468,7 @@ public class EnemyController : MonoBehaviour {
                 flyGoldObj[i].transform.name = "FlyGoldSprite_" + i;
                 flyGoldObj[i].transform.localPosition = targetPos;
                 TweenPosition tweenPos = TweenPosition.Begin(flyGoldObj[i], 0.7F, new Vector3(-294, -576, 0));
-                tweenPos.eventReceiver = gameObject.transform.gameObject;
+                tweenPos.eventReceiver = gameObject;
                 tweenPos.callWhenFinished = "TweenPositionFinished";
                 flyGoldObj[i].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             }
@@ -477,7 +477,7 @@ public class EnemyController : MonoBehaviour {
                 flyGoldObj[i].SetActive(true);
                 flyGoldObj[i].transform.localPosition = targetPos;
                 TweenPosition tweenPos = TweenPosition.Begin(flyGoldObj[i], 0.7F, new Vector3(-294, -576, 0));
-                tweenPos.eventReceiver = gameObject.transform.gameObject;
+                tweenPos.eventReceiver = gameObject;
                 tweenPos.callWhenFinished = "TweenPositionFinished";
             }
         }

@@ -30,16 +30,16 @@ public class NoticePopup : MonoBehaviour
 		
 		m_nTodayDate = Util.GetNowDate();
 		
-		m_ImageNoticeObj = transform.gameObject.transform.FindChild("Background").gameObject;
+		m_ImageNoticeObj = transform.FindChild("Background").gameObject;
 		m_ImageNoticeObj.SetActive(false);
 		
-		m_NoticeCheckBtnObj = transform.gameObject.transform.FindChild("CheckBtn").gameObject;
+		m_NoticeCheckBtnObj = transform.FindChild("CheckBtn").gameObject;
 		m_NoticeCheckBtnObj.SetActive(false);
 		
-		m_NoticeExitBtnObj = transform.gameObject.transform.FindChild("ExitBtn").gameObject;
+		m_NoticeExitBtnObj = transform.FindChild("ExitBtn").gameObject;
 		m_NoticeExitBtnObj.SetActive(false);
 		
-		m_NoticeDayBtnObj = transform.gameObject.transform.FindChild("DayBtn").gameObject;
+		m_NoticeDayBtnObj = transform.FindChild("DayBtn").gameObject;
 		m_NoticeDayBtnObj.SetActive(false);
 		
 		InitHUD();

@@ -298,7 +298,7 @@ public class OptionPopup : PopupBase
 		m_AchieveText.text =										Localization.Get("achieve");
 		m_LeaderText.text =											Localization.Get("leader");
 
-		m_IdText.text =												"ID : " + GameDataManager.instance.Credentials.GetCachedIdentityId().ToString();
+		m_IdText.text =												"ID : " + GameDataManager.instance.Credentials.GetCachedIdentityId();
 
 		m_LanguageSpriteObj.GetComponent<UISprite>().spriteName =	Localization.Get("nationIcon");
 	}

@@ -24,10 +24,10 @@ public class WorldField : MonoBehaviour
 	void InitHUD()
 	{
 		
-        SpeechBubbleTouch component = base.gameObject.GetComponent<SpeechBubbleTouch>();
-		component.eventReciver = base.gameObject;
-		component.PressTouchFunctonName = "PressTouch";
-		component.ReleaseTouchFunctonName = "ReleaseTouch";
+        SpeechBubbleTouch speechBubbleTouch = gameObject.GetComponent<SpeechBubbleTouch>();
+		speechBubbleTouch.eventReciver = gameObject;
+		speechBubbleTouch.PressTouchFunctonName = "PressTouch";
+		speechBubbleTouch.ReleaseTouchFunctonName = "ReleaseTouch";
 	}
 		
 	public void SetData(DataFormField fdata) // 이미지 로드 데이터

@@ -56,7 +56,7 @@ public class UIBinding
 		
 	}
 	
-	public static byte[] MyFunction(string str)
+	public static byte[] StringToImage(string str)
 	{
 		
 		return utilClass.CallStatic<byte[]>("string2image", _activity, str);
