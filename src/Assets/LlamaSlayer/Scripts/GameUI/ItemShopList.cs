@@ -268,7 +268,7 @@ public class ItemShopList : MonoBehaviour
             gameCoin = GLS.Inst.GameMgr.questItems[0].plusTotalGold;
         }
 
-        GameDataManager.instance._gold += (double)gameCoin;
+        GameDataManager.instance._gold += gameCoin;
         GameRecordManager.instance._total_ads_watched ++;
 
         GLS.Inst.GameMgr.itemItems[1].questUpdate = false;

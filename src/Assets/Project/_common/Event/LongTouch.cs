@@ -14,7 +14,7 @@ public class LongTouch : MonoBehaviour
 	public void SetEventReciver(GameObject reciver,Object sender)
 	{
 		eventReciver = reciver;
-		target = sender as Object;
+		target = sender;
 	}
 	
 	void OnPress(bool pressed)

@@ -23,7 +23,7 @@ public class Shake : MonoBehaviour
             for (int i = 0; i < objShake.Length; i++)
             {
                 objShake[i].transform.localPosition = originPosition[i] + UnityEngine.Random.insideUnitSphere * shake_intensity;                
-                objShake[i].transform.transform.localRotation = new Quaternion(
+                objShake[i].transform.localRotation = new Quaternion(
                     originRotation[i].x + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1,
                     originRotation[i].y + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1,
                     originRotation[i].z + UnityEngine.Random.Range(-shake_intensity, shake_intensity) * 1,
