@@ -219,7 +219,7 @@ public class ItemShopList : MonoBehaviour
             AlertPopup popup = GLS.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
             popup.SetMessageText(Localization.Get("freeGem"), 
                                  Localization.Get("gemGet"));
-            popup.SetDelegate(TabjoyGemConfirmDele);
+            popup.SetDelegate(TapjoyGemConfirmDele);
 
             GLS.Inst.LoadingUI.Show(false);
             GLS.Inst.TapjoyMgr.itemGemLoad = false;
@@ -240,14 +240,14 @@ public class ItemShopList : MonoBehaviour
             AlertPopup popup = GLS.Inst.PopupMgr.ShowPopup(PopupType.Alert) as AlertPopup;
             popup.SetMessageText(Localization.Get("freeGold"), 
                                  string.Format(Localization.Get("goldGet"), gameCoin.DoubleToStringPrint()));
-            popup.SetDelegate(TabjoyGoldConfirmDele);
+            popup.SetDelegate(TapjoyGoldConfirmDele);
 
             GLS.Inst.LoadingUI.Show(false);
             GLS.Inst.TapjoyMgr.itemGoldLoad = false;
         }
     }
 
-    void TabjoyGemConfirmDele()
+    void TapjoyGemConfirmDele()
     {
         GameDataManager.instance._gem++;
         GameRecordManager.instance._total_ads_watched ++;
@@ -256,7 +256,7 @@ public class ItemShopList : MonoBehaviour
         GLS.Inst.GameMgr.itemItems[0].goldCountTime = 900;          //15 Min
     }
 
-    void TabjoyGoldConfirmDele()
+    void TapjoyGoldConfirmDele()
     {
 
         if (GameDataManager.instance._questNumber > 1)
